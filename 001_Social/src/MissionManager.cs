@@ -1,0 +1,259 @@
+using CydeVik.Logging;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Analytics;
+
+public class MissionManager : MonoBehaviour
+{
+    /// <summary>
+    /// CheckForMissions tops the held missions up to this count.
+    /// </summary>
+    private const int maxMissions = 1;
+
+    private MissionProgress missionProgress;
+    private Type[] allMissions;
+
+    public static MissionManager Instance { get; private set; }
+
+    public GameObject coinPrefab;
+
+    public Type[] GetAllMissions()
+    {
+        var baseMissionType = typeof(Mission);
+
+        // Reflection adds every concrete Mission subclass in the loaded assemblies to the random
+        // pool. Each one needs a public parameterless constructor for Activator.CreateInstance.
+        Type[] missionTypes = AppDomain.CurrentDomain.GetAssemblies()
+            .SelectMany(s => s.GetTypes())
+            .Where(p => baseMissionType.IsAssignableFrom(p) && !p.IsAbstract)
+            .ToArray();
+        return missionTypes;    
+    }
+
+    private void Awake()
+    {
+        allMissions = GetAllMissions();
+        // Static Event calls route here once this runs; before that they only log a warning.
+        Instance = this;
+    }
+
+    public void CheckForMissions()
+    {
+        // Without a MissionProgress in the scene, held missions are neither pruned nor refilled.
+        missionProgress = FindObjectOfType<MissionProgress>();
+        if (missionProgress == null)
+        {
+            return;
+        }
+
+        GlobalPlayerState play = GlobalPlayerState.Instance;
+
+
+        for (int i = 0; i < play.Missions.Count; i++)
+        {
+            var mission = play.Missions[i];
+            if (!mission.IsEnabled())
+            {
+                // remove if it is disabled
+                play.Missions.RemoveAt(i);
+            }
+            else
+            {
+                // Status pop-ups for held missions are shown only on level 1.
+                if (LevelConfig.levelNumber == 1)
+                {
+                    missionProgress.OnMissionStatus(mission);
+                }
+            }
+        }
+
+        // The refill avoids the type of the last completed mission.
+        while (play.Missions.Count < maxMissions)
+        {
+            AssignNewMission(play.LastMissionType);
+        }
+    }
+
+    /// <summary>
+    /// Replaces all held missions with one new instance. It skips the IsEnabled and repeat checks,
+    /// and the type must derive from Mission.
+    /// </summary>
+    public void AssignSpecificMission(Type newMissionType)
+    {
+        GlobalPlayerState play = GlobalPlayerState.Instance;
+
+        play.Missions.Clear();
+        var mission = (Mission) Activator.CreateInstance(newMissionType);
+        play.Missions.Add(mission);
+
+        if (missionProgress != null)
+        {
+            missionProgress.OnNewMission(mission);
+        }
+    }
+
+    private void AssignNewMission(Type lastMissionType)
+    {
+        AssignNewMission(lastMissionType, true);
+    }
+
+    /// <summary>
+    /// A notify of false suppresses the new-mission pop-up and sound. Rerolls use it because the
+    /// panel shows the change instead.
+    /// </summary>
+    private void AssignNewMission(Type lastMissionType, bool notify)
+    {
+        GlobalPlayerState play = GlobalPlayerState.Instance;
+        Type newMissionType;
+
+        bool sameLatest;
+        Mission newMission = null;
+        // Necessary to make sure the same mission doesn't get rerolled
+        do
+        {
+            newMissionType = Utils.GetRandom(allMissions);
+            sameLatest = lastMissionType != null &&  lastMissionType == newMissionType;
+            if (sameLatest)
+            {
+                continue;
+            }
+
+            newMission = (Mission)Activator.CreateInstance(newMissionType);
+            if (!newMission.IsEnabled())
+            {
+                Log.Debug("Mission {} has been disabled", newMission.MissionText);
+                // Setting sameLatest forces another draw. At least one enabled type other than
+                // lastMissionType must exist for this loop to end.
+                sameLatest = true;
+                newMission = null;
+                continue;
+            }
+        } while (sameLatest);
+
+        play.Missions.Add(newMission);
+
+        if (missionProgress != null && notify)
+        {
+            missionProgress.OnNewMission(newMission);
+        }
+    }
+
+    private void Update()
+    {
+        // Reroll current mission
+        if (Debug.isDebugBuild)
+        {
+            if (Input.GetKeyDown("m"))
+            {
+                var missionType = GlobalPlayerState.Instance.Missions[0].GetType();
+                GlobalPlayerState.Instance.Missions.Clear();
+                AssignNewMission(GlobalPlayerState.Instance.LastMissionType);
+            }
+            // S replays the status pop-up for the first held mission.
+            if (Input.GetKeyDown(KeyCode.S))
+            {
+                missionProgress.OnMissionStatus(GlobalPlayerState.Instance.Missions[0]);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Static entry point for gameplay code. Events raised while no manager exists are dropped with
+    /// a warning.
+    /// </summary>
+    public static void Event(MissionEvent missionEvent)
+    {
+        if (Instance != null)
+        {
+            Instance.LaunchEvent(missionEvent);
+        }
+        else
+        {
+            Debug.LogWarning("No MissionManager instance found");
+        }
+    }
+
+    public void LaunchEvent(MissionEvent missionEvent)
+    {
+        GlobalPlayerState play = GlobalPlayerState.Instance;
+        // Check messions (Progress progress is updated in missions)
+        for (int i = 0; i < play.Missions.Count; i++)
+        {
+            var mission = play.Missions[i];
+            if (mission.OnMissionEvent(missionEvent))
+            {
+                // Rewards, the last-type record and analytics happen only when a MissionProgress
+                // exists. The mission is removed either way.
+                if (mission.Completed)
+                {
+                    if (missionProgress != null)
+                    {
+                        missionProgress.OnMissionComplete(mission);
+                        var coinCount = play.OnMissionComplete(mission);
+                        // Recorded so the next random assignment skips this type.
+                        play.LastMissionType = mission.GetType();
+                        // The coin spawner is parented to the player so the coins follow it. It
+                        // spawns the amount returned by the player state.
+                        var coinObj = Instantiate(coinPrefab);
+                        var player = FindObjectOfType<PlayerLogic>();
+                        var trans = coinObj.transform;
+                        var pos = player.transform.position;
+                        coinObj.transform.position = pos;
+                        trans.position = pos;
+                        coinObj.transform.SetParent(player.transform);
+                        coinObj.GetComponent<ConstantSpawner>().spawnCount = coinCount;
+                        Analytics.CustomEvent("completeMission", new Dictionary<string, object>
+                        {
+                            {"stage", LevelConfig.levelNumber },
+                            {"choppa", GlobalPlayerState.Instance.SelectedChoppa.Name},
+                            {"mission", mission.GetType().ToString()},
+                        });
+                    }
+                    // RemoveMission
+                    play.Missions.RemoveAt(i);
+                }
+                else
+                {
+                    if (missionProgress != null)
+                    {
+                        missionProgress.OnMissionStatus(mission);
+                    }
+                }
+            }
+        }
+
+        // These achievements fire whether or not any held mission reacted to the event.
+        switch (missionEvent.Type)
+        {
+            case MissionEventType.SOMERSAULT:
+                AchievementUtil.TriggerAchievement(AchievementUtil.AchievementEnum.STUNTMAN);
+                break;
+            case MissionEventType.NEUTRALIZE_SEAGULL:
+                AchievementUtil.TriggerAchievement(AchievementUtil.AchievementEnum.PEST_CONTROL);
+                break;
+            case MissionEventType.PERSON_BURN:
+                AchievementUtil.TriggerAchievement(AchievementUtil.AchievementEnum.FIRST_DEGREE_BURN);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Reroll the mission and reset the reroll cooldown.
+    /// </summary>
+    public void RerollMission(Mission mission)
+    {
+        // Passing the old type as the last type keeps the new draw from repeating it.
+        var type = mission.GetType();
+        GlobalPlayerState.Instance.Missions.Remove(mission);
+        AssignNewMission(type, false);
+        var missionPanelP = FindObjectOfType<MissionPanelParent>();
+        if (missionPanelP != null)
+        {
+            missionPanelP.OnMissionReroll();
+        }
+        // The cooldown restarts on every reroll.
+        Timers.ResetTimer(Timer.MISSION_REROLL_COOLDOWN);
+    }
+}
