@@ -1,6 +1,5 @@
 using GooglePlayGames;
 using CydeVik.Logging;
-using CydeVik.Security;
 using UnityEngine;
 using UnityEngine.SocialPlatforms.GameCenter;
 using UnityEngine.UI;

@@ -60,7 +60,7 @@ public class LootCrate : MonoBehaviour {
 
 	    // Seasonal art replaces only the sprite; the rolled type, and with it the coin payout,
 	    // stays the same.
-	    DisableByDateRange christmasByDateRange = GetComponentInChildren<DisableByDateRange>();
+	    DisableByDateRange christmasByDateRange = System.Array.Find(GetComponentsInChildren<DisableByDateRange>(), d => d.type == DisableByDateRange.Type.CHRISTMAS);
 	    if (christmasByDateRange != null && christmasByDateRange.IsDateRangeActive())
 	    {
 	        if (LootType.X3.Equals(type))
@@ -77,7 +77,7 @@ public class LootCrate : MonoBehaviour {
 	        }
 	    }
 
-        DisableByDateRange anniversaryByDateRange = GetComponentInChildren<DisableByDateRange>();
+        DisableByDateRange anniversaryByDateRange = System.Array.Find(GetComponentsInChildren<DisableByDateRange>(), d => d.type == DisableByDateRange.Type.BIRTHDAY);
 	    if (anniversaryByDateRange != null && anniversaryByDateRange.IsDateRangeActive())
 	    {
 	        if (LootType.X3.Equals(type))

@@ -149,7 +149,7 @@ public class MissionManager : MonoBehaviour
             {
                 var missionType = GlobalPlayerState.Instance.Missions[0].GetType();
                 GlobalPlayerState.Instance.Missions.Clear();
-                AssignNewMission(GlobalPlayerState.Instance.LastMissionType);
+                AssignNewMission(missionType);
             }
             // S replays the status pop-up for the first held mission.
             if (Input.GetKeyDown(KeyCode.S))

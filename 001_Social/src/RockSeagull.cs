@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-using Seagull;
+using static Seagull;
 
 /// <summary>
 /// Bird that waits until the player is within 10 units, then flies to random points above its start

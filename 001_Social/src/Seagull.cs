@@ -1,6 +1,4 @@
 using UnityEngine;
-using CydeVik.Common.Audio;
-using CydeVik.Common.Util;
 
 /// <summary>
 /// Per-bird state machine: SLEEP until the player comes within seagullAttackDistance, one ATTACK

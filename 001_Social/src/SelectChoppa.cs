@@ -2,14 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine.SceneManagement;
-using CydeVik.Common.Util;
-using RalteNix.Audio;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.Audio;
 using System;
-using CydeVik.Common.Update;
-using UnitySceneUtil;
 using CydeVik.Logging;
 using CydeVik.Injection;
 using UnityEngine.Analytics;
@@ -141,18 +137,14 @@ public class SelectChoppa : MonoBehaviour {
 			}
 			
 			Choppas[i] = ch;
-			
-			if (ch.Id == DisplayedChoppa.Id) {
-				index = i;
-			}
 		}
 		
 		DisableByDateRange ddr = GetComponentInChildren<DisableByDateRange>();
 		if (ddr == null || !ddr.IsDateRangeActive()) {
-			// Outside the active date range, a locked Santa sled is dropped from the list. index
-			// was computed before this filter, so it can point past the shortened array.
+			// Outside the active date range, a locked Santa sled is dropped from the list.
 			Choppas = Array.FindAll(Choppas, IsNotLockedSantaSled);
 		}
+		index = Array.FindIndex(Choppas, c => c.Id == DisplayedChoppa.Id);
 	}
 
 	public void SpawnPlayer() {

@@ -1,5 +1,4 @@
 using System.Collections;
-using CydeVik.Common.Ui;
 using CydeVik.Injection;
 using UnityEngine;
 using UnityEngine.EventSystems;

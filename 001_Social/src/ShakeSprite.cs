@@ -1,4 +1,3 @@
-using CydeVik.Common.Update;
 using UnityEngine;
 
 /// <summary>

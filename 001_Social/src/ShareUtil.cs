@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.IO;
 using System;
-using CydeVik.Marketing;
 using CydeVik.Logging;
-using CydeVik.Android;
 using CydeVik.Social;
 
 /// <summary>
@@ -87,13 +85,13 @@ public class ShareUtil : MonoBehaviour
             Log.Debug("SCREENSHOT PATH IS: {}", filename);
             // Shares whatever file is at the path; if TakeScreenshot never ran, no new image was
             // written there.
-            NativeShare.Share(shareTitle, ShareTextSurvivalAndroid(), filename, "image/*");
+            GeneralShare.Share(shareTitle, ShareTextSurvivalAndroid(), filename);
         }
         else
         {
             Log.Debug("Permission was not granted by the user. Share without image.");
             // Without the permission only the text is sent, as plain text.
-            NativeShare.Share(shareTitle, ShareTextSurvivalAndroid(), null, "text/plain");
+            GeneralShare.Share(shareTitle, ShareTextSurvivalAndroid());
         }
     }
     public void DoShareImageAndStatus(bool permissionGranted)
@@ -102,12 +100,12 @@ public class ShareUtil : MonoBehaviour
         {
             string filename = Application.persistentDataPath + "/screenshot.png";
             Log.Debug("SCREENSHOT PATH IS: {}", filename);
-            NativeShare.Share(shareTitle, ShareTextAndroid(), filename, "image/*");
+            GeneralShare.Share(shareTitle, ShareTextAndroid(), filename);
         }
         else
         {
             Log.Debug("Permission was not granted by the user. Share without image.");
-			NativeShare.Share(shareTitle, ShareTextAndroid(), null, "text/plain");
+			GeneralShare.Share(shareTitle, ShareTextAndroid());
         }
         
     }

@@ -51,8 +51,7 @@ public class SimpleRope : MonoBehaviour
                 //Connect to the center of the next
                 joint.anchor = new Vector2(0f, height);
 
-                // Only the second and later segments are placed at i steps along the direction, so
-                // segments 0 and 1 land on the same point.
+                // Segment i is placed i + 1 steps along the direction.
                 go.transform.position = parent.position + movementVector;
 
             }
@@ -68,7 +67,7 @@ public class SimpleRope : MonoBehaviour
                 joint.anchor = new Vector2(0f, height);
 
                 //Move it to the last position
-                go.transform.position = parent.position + (movementVector * i);
+                go.transform.position = parent.position + (movementVector * (i + 1));
 
                 // The final segment also hinges to body B at the offset; with one segment there is
                 // no second segment, so body B gets no hinge.
