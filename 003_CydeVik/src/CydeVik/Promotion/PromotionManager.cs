@@ -249,7 +249,7 @@ namespace CydeVik.Promotion
 			settings.adInterval = int.Parse( node["adInterval"] );
 			settings.initialAdCounterValue = int.Parse( node["initialAdCounterValue"] );
 			settings.proprietaryAdInterval = int.Parse( node["proprietaryAdInterval"] );
-			settings.initialProprietaryCounterValue = int.Parse( node["initialAdCounterValue"] );
+			settings.initialProprietaryCounterValue = int.Parse( node["initialProprietaryCounterValue"] );
 			return settings;
 		}
 		

@@ -1,0 +1,38 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Configuration for the survival level. The time flown on the stopwatch is the result; the best
+/// one is kept when the chopper goes down.
+/// </summary>
+public class SurvivalLevelConfig : LevelConfig
+{
+    protected override string GetAssetPath()
+    {
+        return "Survival/";
+    }
+
+    /// <summary>
+    /// The survival ground is flat, so spawned pieces are never tilted.
+    /// </summary>
+    protected override Quaternion GetSpawnRotation(Vector3 originalPlayerPosition)
+    {
+        return Quaternion.identity;
+    }
+
+    protected override string GetLeaderboardId()
+    {
+        string id = "SURVIVAL_LEADERBOARD_ID";
+        return id;
+    }
+
+    public override IEnumerator Continue()
+    {
+        if (levelState != LevelState.FINISHED && stopwatchTimer > GlobalPlayerState.Instance.BestTime)
+        {
+            GlobalPlayerState.Instance.BestTime = stopwatchTimer;
+            GlobalPlayerState.Save();
+        }
+        return base.Continue();
+    }
+}
