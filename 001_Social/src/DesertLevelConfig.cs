@@ -20,6 +20,10 @@ public class DesertLevelConfig : LevelConfig
         // Must run before any spawn call, since the position and rotation overrides read
         // desertLand without a null check.
         desertLand = GameObject.FindObjectOfType<DesertLand>();
+        if (MusicPlayer.Instance != null)
+        {
+            MusicPlayer.Instance.StartDesertMusic();
+        }
     }
 
     protected override Vector3 GetSpawnPosition(Vector3 pos)

@@ -11,6 +11,14 @@ public class OilRigLevelConfig : LevelConfig
         return "Oil Rig/";
     }
 
+    protected override void OnStart()
+    {
+        if (MusicPlayer.Instance != null)
+        {
+            MusicPlayer.Instance.StartMusic();
+        }
+    }
+
     /// <summary>
     /// The rig is flat, so spawned pieces are never tilted.
     /// </summary>

@@ -12,6 +12,14 @@ public class SurvivalLevelConfig : LevelConfig
         return "Survival/";
     }
 
+    protected override void OnStart()
+    {
+        if (MusicPlayer.Instance != null)
+        {
+            MusicPlayer.Instance.StartSurvivalMusic();
+        }
+    }
+
     /// <summary>
     /// The survival ground is flat, so spawned pieces are never tilted.
     /// </summary>

@@ -63,9 +63,9 @@ namespace Host
             return go;
         }
 
-        public static Rigidbody2D Body(this GameObject go, float mass = 1, float gravity = 1, bool kinematic = false)
+        public static Rigidbody2D Body(this GameObject go, float mass = 1, float gravity = 1)
         {
-            return go.Add<Rigidbody2D>(b => { b.mass = mass; b.gravityScale = gravity; b.isKinematic = kinematic; });
+            return go.Add<Rigidbody2D>(b => { b.mass = mass; b.gravityScale = gravity; });
         }
 
         public static BoxCollider2D Box(this GameObject go, float w, float h, bool trigger = false)
@@ -156,7 +156,7 @@ namespace Host
 
         public static Sprite Sprite(string name)
         {
-            return new Sprite { name = name, texture = new Texture2D(4, 4) };
+            return new Sprite { name = name };
         }
     }
 }

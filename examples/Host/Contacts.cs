@@ -29,6 +29,7 @@ namespace Host
 
         public static void Step()
         {
+            Joints();
             Collider2D[] colliders = Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToArray();
             Bounds[] bounds = colliders.Select(c => c.bounds).ToArray();
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
@@ -44,7 +45,6 @@ namespace Host
             foreach (var pair in before)
                 if (!now.Contains(pair) && pair.Item1 != null && pair.Item2 != null)
                     Send(pair.Item1, pair.Item2, "Exit");
-            Joints();
         }
 
         private static bool Overlap(Bounds a, Bounds b)
@@ -53,17 +53,18 @@ namespace Host
         }
 
         /// <summary>
-        /// As in Unity: a trigger needs a body on either side, a collision a moving (non-kinematic)
-        /// body; colliders of one body, and pairs told to ignore each other, never touch.
+        /// As in Unity, a contact needs a body on either side; the colliders of one body, and two
+        /// bodies held by a joint, never touch each other.
         /// </summary>
         private static bool CanTouch(Collider2D a, Collider2D b)
         {
             Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-            if (ra == rb || Physics2D.GetIgnoreCollision(a, b))
-                return false;
-            if (a.isTrigger || b.isTrigger)
-                return true;
-            return (ra != null && !ra.isKinematic) || (rb != null && !rb.isKinematic);
+            return ra != rb && !Joined(ra, rb) && !Joined(rb, ra);
+        }
+
+        private static bool Joined(Rigidbody2D a, Rigidbody2D b)
+        {
+            return a != null && b != null && a.GetComponents<Joint2D>().Any(j => j.connectedBody == b);
         }
 
         private static void Send(Collider2D a, Collider2D b, string phase)
@@ -87,7 +88,7 @@ namespace Host
             foreach (HingeJoint2D joint in Object.FindObjectsOfType<HingeJoint2D>())
             {
                 Rigidbody2D body = joint.GetComponent<Rigidbody2D>(), other = joint.connectedBody;
-                if (!joint.enabled || body == null || body.isKinematic || other == null)
+                if (!joint.enabled || body == null || other == null)
                     continue;
                 Vector2 anchor;
                 if (!anchors.TryGetValue(joint, out anchor))
@@ -99,7 +100,7 @@ namespace Host
                 }
                 Vector3 offset = joint.transform.TransformPoint(joint.anchor) - joint.transform.position;
                 body.position = other.transform.TransformPoint(anchor) - offset;
-                body.velocity = other.velocity;
+                body.velocity = Vector2.zero;
             }
         }
     }

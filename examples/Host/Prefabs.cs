@@ -129,7 +129,7 @@ namespace Host
         private static void Player()
         {
             ladderPiece = At("LadderPiece", 0, 0, null, PlayerLayer).With<HingeJoint2D>();
-            ladderPiece.Body(0.01f, 0, true);
+            ladderPiece.Body(0.01f, 0);
             ladderPiece.Box(0.3f, 0.25f);
             ropePiece = At("RopePiece", 0, 0, "rope2D").With<HingeJoint2D>().With<Breakable>();
             ropePiece.Body(0.1f);
@@ -290,8 +290,11 @@ namespace Host
         private static GameObject Platform(string name, string folder, GameObject[] humans, params float[] spawns)
         {
             GameObject platform = Module(name, 8, folder).With<Platform>(p => p.humans = humans);
+            Transform deck = platform.transform.Find("Deck");
+            deck.localPosition = new Vector3(0, 0.4f, 0);
+            deck.GetComponent<BoxCollider2D>().size = new Vector2(6, 1.8f);
             foreach (float x in spawns)
-                Obj("HumanSpawn", platform, x, 1, "HumanSpawn");
+                Obj("HumanSpawn", platform, x, 1.8f, "HumanSpawn");
             Obj("Flag", platform, 3, 2).Add<TweenUpAndDown>(t => { t.amount = 0.2f; t.duration = 1; });
             return platform;
         }
@@ -314,7 +317,7 @@ namespace Host
             Barrel(m, -1);
             Crate(m, 2, 1);
 
-            m = Module("Seagulls", 8, easy);
+            m = Module("Seagulls", 8, medium);
             Obj("Seagull", m, -2, 1.5f).With<Animator>().With<Seagull>(s =>
             {
                 s.attackSound = Clip("caw"); s.idleSound = Clip("squawk"); s.hitSounds = Clips("hit"); s.featherParticlePrefab = Feathers;
@@ -340,19 +343,19 @@ namespace Host
             m = Module("MissileCannon", 10, medium);
             GameObject cannon = Obj("Cannon", m, 0, 1).With<AudioSource>().With<TurnTowardsPlayer>()
                 .With<MissileCannon>(c => { c.missileCount = 2; c.launchClips = Clips("launch"); c.missilePrefab = missile; c.reloadTime = 2; c.randomizeAngle = true; });
-            cannon.Body(500, 0, true);
+            cannon.Body(500, 0);
             cannon.Box(1, 1);
             Obj("Sensor", cannon).Box(10, 8, true);
             cannon.Add<DestroyableCannon>(d => { d.disabledStuff = new MonoBehaviour[] { cannon.GetComponent<MissileCannon>() }; d.smokeParticlePrefab = Smoke; });
             GameObject gun = Obj("Barrel", cannon, 0, 0.5f).With<HingeJoint2D>(h => { h.useMotor = true; h.motor = new JointMotor2D { motorSpeed = 30, maxMotorTorque = 100 }; });
-            gun.Body(10, 0, true);
+            gun.Body(10, 0);
             Obj("Light", gun).Add<ParticleSystem>();
             Obj("MissileSpawnPoint1", gun, 0.2f, 1);
             Obj("MissileSpawnPoint2", gun, -0.2f, 1);
 
             m = Module("GrenadeLauncher", 10, medium);
             GameObject launcher = Obj("Launcher", m, 0, 1).With<AudioSource>();
-            launcher.Body(500, 0, true);
+            launcher.Body(500, 0);
             launcher.Box(1, 1);
             GameObject broken = Obj("Broken", launcher).With<AudioSource>();
             launcher.Add<Launcher>(l =>
@@ -377,7 +380,7 @@ namespace Host
 
             m = Module("Sawblade", 8, medium);
             GameObject saw = Obj("Sawblade", m, 0, 1.5f).With<AudioSource>();
-            saw.Body(20, 0, true);
+            saw.Body(20, 0);
             saw.Circle(1);
             saw.Add<HingeJoint2D>(h => { h.useMotor = true; h.motor = new JointMotor2D { motorSpeed = 500, maxMotorTorque = 1000 }; });
             saw.Add<SawbladeEffectApplier>(s =>
@@ -388,8 +391,8 @@ namespace Host
 
             m = Module("Piston", 8, medium);
             GameObject ram = Solid("Ram", m, 0, 2, 2, 1);
-            ram.Body(100, 0, true);
-            SliderJoint2D slider = ram.Add<SliderJoint2D>(s => { s.useMotor = true; s.motor = new JointMotor2D { motorSpeed = 2, maxMotorTorque = 1000 }; });
+            ram.Body(100, 0);
+            SliderJoint2D slider = ram.Add<SliderJoint2D>(s => { s.motor = new JointMotor2D { motorSpeed = 2, maxMotorTorque = 1000 }; });
             m.Add<PistonCrusher>(p => { p.startDelay = 1; p.motors = new[] { slider }; });
 
             m = Module("OilPump", 12, hard);
@@ -405,9 +408,9 @@ namespace Host
             Obj("Wind", m, 4, 3).With<ObjectWindZone>(w => w.windForce = new Vector2(-200, 0)).Box(2, 4, true);
             Obj("Spikes", m, 5, 0.7f).With<DieZone>().Box(1, 0.4f, true);
 
-            m = Module("Crane", 10, hard);
+            m = Module("Crane", 10, easy);
             GameObject arm = Solid("Arm", m, -2, 3, 4, 0.3f);
-            arm.Body(100, 0, true);
+            arm.Body(100, 0);
             GameObject load = Solid("Load", m, 0, 1.5f, 1, 1);
             load.Body(50, 0);
             load.Add<ExplodeOnObjectHit>(e => { e.targetObject = m.transform.Find("Deck").gameObject; e.explosionPrefab = Explosion; });
@@ -425,16 +428,16 @@ namespace Host
 
             GameObject m = Module("Jeep", 8, easy);
             GameObject jeep = Obj("Jeep", m, 0, 1).With<Animator>().With<Jeep>(j => { j.explosionPrefab = Explosion; j.smokePrefab = Smoke; });
-            jeep.Body(800, 0, true);
+            jeep.Body(800, 0);
             jeep.Box(2, 1);
 
             m = Module("Tank", 10, easy);
             GameObject tank = Obj("Tank", m, 0, 1).With<Animator>();
-            tank.Body(5000, 0, true);
+            tank.Body(5000, 0);
             tank.Box(3, 1.2f);
             foreach (float x in new[] { -1f, 1f })
             {
-                Rigidbody2D wheel = Obj("Wheel", tank, x, -0.6f).Body(50, 0, true);
+                Rigidbody2D wheel = Obj("Wheel", tank, x, -0.6f).Body(50, 0);
                 tank.Add<WheelJoint2D>(w => w.connectedBody = wheel);
             }
             tank.Add<Tank>();

@@ -12,8 +12,8 @@ namespace Host
     /// <summary>
     /// Plays Unity's part: registers the scenes, starts at the splash screen and then runs the
     /// commands read from standard input, one a line, until quit, the end of input or
-    /// Application.Quit. Settings: GAME_DATA_PATH (saved data), DEBUG_BUILD=1 (a debug build's
-    /// logging and keys), RANDOM_SEED (a repeatable run); PROMOTION_FEED_URL is read by the game.
+    /// Application.Quit. Settings: GAME_DATA_PATH (saved data) and DEBUG_BUILD=1 (a debug build's
+    /// logging and keys); PROMOTION_FEED_URL is read by the game.
     /// </summary>
     public static class Program
     {
@@ -22,9 +22,6 @@ namespace Host
             string data = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
             Application.persistentDataPath = string.IsNullOrEmpty(data) ? Path.Combine(Path.GetTempPath(), "choppa-rescue") : data;
             Debug.isDebugBuild = Environment.GetEnvironmentVariable("DEBUG_BUILD") == "1";
-            string seed = Environment.GetEnvironmentVariable("RANDOM_SEED");
-            if (!string.IsNullOrEmpty(seed))
-                UnityEngine.Random.InitState(int.Parse(seed));
 
             Scenes.RegisterAll();
             EngineHost.LoadScene(Scenes.Splash);
@@ -68,9 +65,16 @@ namespace Host
             return float.Parse(s, CultureInfo.InvariantCulture);
         }
 
+        /// <summary>
+        /// An active object by its path from a root, such as "Canvas/PlayButton".
+        /// </summary>
         private static GameObject Find(string path)
         {
-            GameObject go = GameObject.Find(path);
+            string[] parts = path.Split(new[] { '/' }, 2);
+            GameObject go = Object.FindObjectsOfType<Transform>()
+                .Where(t => t.parent == null && t.name == parts[0])
+                .Select(t => parts.Length == 1 ? t : t.Find(parts[1]))
+                .FirstOrDefault(t => t != null && t.gameObject.activeInHierarchy)?.gameObject;
             if (go == null)
                 throw new ArgumentException("no active object " + path);
             return go;
@@ -122,7 +126,7 @@ namespace Host
             if (button != null && !button.interactable)
                 line += " (disabled)";
             Rigidbody2D body = t.GetComponent<Rigidbody2D>();
-            if (body != null && !body.isKinematic)
+            if (body != null && t.parent == null)
                 line += string.Format(CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0})", t.position.x, t.position.y);
             Console.WriteLine(line);
             foreach (Transform child in t)

@@ -259,12 +259,12 @@ namespace UnityEngine
 
         public GameObject gameObject
         {
-            get { return collider.gameObject; }
+            get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; }
         }
 
         public Transform transform
         {
-            get { return collider.transform; }
+            get { return gameObject.transform; }
         }
     }
 
