@@ -20,7 +20,7 @@ namespace Host
             if (level == LevelConfig.Level.DESERT)
             {
                 GameObject land = Obj("DesertLand").With<DesertLand>();
-                float[] heights = { 0, 0, 1.5f, 0.5f, -0.5f, 0 };
+                float[] heights = { 0, 0, 0.4f, 0, -0.4f, 0 };
                 for (int i = 0; i < heights.Length; i++)
                     Obj("Point" + i, land, -100 + i * 40, heights[i]);
             }
@@ -59,8 +59,10 @@ namespace Host
             Prefabs.Bind(finished, "Score", survival ? "ui.finished.time" : "ui.finished.stage", survival ? "CurrentTime" : "CurrentStage", true, config);
             Prefabs.Bind(finished, "Best", survival ? "ui.finished.bestTime" : "ui.finished.highScore", survival ? "BestTime" : "HighScore", true, config);
             GameObject finishedButtons = Obj("Buttons", finished);
-            foreach (string name in new[] { "StartOverButton", "MenuButton", "ChoppaButton", "ShareButton" })
-                Button(finishedButtons, name, name.Replace("Button", string.Empty).ToUpper());
+            Button(finishedButtons, "StartOverButton", "START OVER");
+            Button(finishedButtons, "MenuButton", "MENU");
+            Button(finishedButtons, "ChoppaButton", "CHOPPAS");
+            Button(finishedButtons, "ShareButton", "SHARE");
             Button(finishedButtons, "ReplayButton", "REPLAY").Add<ReplayButton>();
             Button(finishedButtons, "LeaderboardButton", "LEADERBOARD").Add<LeaderboardButton>();
             GameObject board = Obj("Leaderboard", finished);
@@ -92,7 +94,7 @@ namespace Host
             config.raft = Prefabs.Raft;
             config.tutorialHelperAfterTutorial = afterTutorial;
             config.overrideObstacles = new GameObject[0];
-            config.maxWideness = 2;
+            config.maxWideness = 1;
         }
 
         private static GameObject Menu(GameObject canvas, string name, string text)

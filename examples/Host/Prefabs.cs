@@ -40,12 +40,11 @@ namespace Host
         {
             Resources.Register("Main", new UnityEngine.Audio.AudioMixer { name = "Main" });
             foreach (string sheet in new[] { "Worker", "Diver", "Nomad" })
-                foreach (string sprite in new[] { "human_idle", "human_hang" })
-                    Resources.Register("Characters/" + sheet + "/" + sprite, Sprite(sprite));
+                Resources.Register("Characters/" + sheet + "/human_idle", Sprite("human_idle"));
 
             Effects();
             People();
-            Player();
+            Choppers();
             Panels();
             Spawners();
             OilRigModules();
@@ -59,7 +58,7 @@ namespace Host
 
         private static void Effects()
         {
-            Explosion = Prefab("Explosion").With<AudioSource>().With<ParticleSystem>()
+            Explosion = Prefab("Explosion").With<AudioSource>()
                 .With<Explosion>(e => { e.explosionSounds = Clips("explosion"); e.radius = 3; e.power = 5000; e.choppaPowerIncreaser = 50; });
             Smoke = Particles("Smoke");
             Dust = Particles("Dust");
@@ -103,7 +102,7 @@ namespace Host
             person.Add<ReSkinAnimation>(r => r.spriteSheetName = name == "Runner" ? "Nomad" : name);
             if (running)
             {
-                person.Add<HumanRunning>(h => h.constantSpeed = 1);
+                person.Add<HumanRunning>(h => h.constantSpeed = 0.5f);
                 Obj("WallCheck", person, 0.5f, 0);
             }
             return person;
@@ -126,7 +125,7 @@ namespace Host
             return prefab;
         }
 
-        private static void Player()
+        private static void Choppers()
         {
             ladderPiece = At("LadderPiece", 0, 0, null, PlayerLayer).With<HingeJoint2D>();
             ladderPiece.Body(0.01f, 0);
@@ -139,7 +138,7 @@ namespace Host
             ChopperSpawn = At("ChopperSpawn", 0, 4).With<PlayerSpawn>(p => p.choppaPrefabs = Choppas);
             Raft = At("Raft", 0, -0.5f, "Raft").With<AudioSource>()
                 .With<Goal>(g => { g.coinPrefab = CoinShower; g.confettiPrefab = Confetti; g.onGoalSounds = Clips("cheer"); });
-            Raft.Box(4, 4, true);
+            Raft.Box(4, 5, true);
             Raft.Art("raft");
             Boundary = Prefab("Boundary").With<Blocker>(b => b.size = 2);
             Boundary.Box(2, 40);
@@ -147,17 +146,19 @@ namespace Host
 
         /// <summary>
         /// A chopper: the body with its controls on the root, the "Player" collider below it, the
-        /// ladder and the rotor wash.
+        /// ladder and the rotor wash. The body's drag keeps its top speed under MaxSpeed's cap and
+        /// brings it to rest while it hovers.
         /// </summary>
         private static GameObject Choppa(string id, float mass, int power, float ratio, float armor)
         {
             GameObject root = At(id + "Choppa", 0, 0, Constants.TAG_PLAYER, PlayerLayer);
             Rigidbody2D body = root.Body(mass);
+            body.drag = 1;
             if (id == "balloon")
                 root.Add<TurnControls>();
             root.Add<SimpleChoppaControls>(c => { c.baseEnginePower = power; c.enginerPowerRatio = ratio; c.enabled = id != "balloon"; });
             root.Add<PlayerLogic>(p => p.chopperDamageVelocity = armor);
-            root.Add<MaxSpeed>(m => m.maxSpeed = 8);
+            root.Add<MaxSpeed>(m => m.maxSpeed = 10);
             root.Add<ChoppaPrefabType>(t => t.choppaId = id);
             root.Add<Player>();
             root.Add<AudioSource>();
@@ -291,10 +292,10 @@ namespace Host
         {
             GameObject platform = Module(name, 8, folder).With<Platform>(p => p.humans = humans);
             Transform deck = platform.transform.Find("Deck");
-            deck.localPosition = new Vector3(0, 0.4f, 0);
-            deck.GetComponent<BoxCollider2D>().size = new Vector2(6, 1.8f);
+            deck.localPosition = new Vector3(0, 0.6f, 0);
+            deck.GetComponent<BoxCollider2D>().size = new Vector2(6, 2.2f);
             foreach (float x in spawns)
-                Obj("HumanSpawn", platform, x, 1.8f, "HumanSpawn");
+                Obj("HumanSpawn", platform, x, 2.2f, "HumanSpawn");
             Obj("Flag", platform, 3, 2).Add<TweenUpAndDown>(t => { t.amount = 0.2f; t.duration = 1; });
             return platform;
         }
@@ -329,7 +330,7 @@ namespace Host
             rock.Body(1, 0);
             rock.Circle(0.3f);
 
-            m = Module("HardRoute", 10, easy);
+            m = Module("HardRoute", 8, easy);
             Obj("HardRoute", m, 0, 4).With<ParticleSystem>().With<HardRoute>(h => { h.passedPrefab = Confetti; h.coinPrefab = CoinShower; }).Box(2, 3, true);
             Obj("Buoy", m, -3, 0.5f).Add<SpawnerSelection>(s => s.spawner = crate);
             Obj("Loot", m, 3, 0.5f).Add<SpawnerSelection>(s => s.spawnerSet = SpawnerSelection.SpawnerSet.LOOT);
@@ -408,7 +409,7 @@ namespace Host
             Obj("Wind", m, 4, 3).With<ObjectWindZone>(w => w.windForce = new Vector2(-200, 0)).Box(2, 4, true);
             Obj("Spikes", m, 5, 0.7f).With<DieZone>().Box(1, 0.4f, true);
 
-            m = Module("Crane", 10, easy);
+            m = Module("Crane", 8, easy);
             GameObject arm = Solid("Arm", m, -2, 3, 4, 0.3f);
             arm.Body(100, 0);
             GameObject load = Solid("Load", m, 0, 1.5f, 1, 1);
@@ -423,8 +424,8 @@ namespace Host
         {
             string[] easy = { "Desert/Blockers/0" };
             GameObject oasis = Platform("Oasis", "Desert/Platforms/0", new[] { runner }, 0);
-            Obj("WallLeft", oasis, -3, 1, null, WallLayer).Box(0.2f, 2);
-            Obj("WallRight", oasis, 3, 1, null, WallLayer).Box(0.2f, 2);
+            Obj("WallLeft", oasis, -3, 2.2f, null, WallLayer).Box(0.2f, 1.2f);
+            Obj("WallRight", oasis, 3, 2.2f, null, WallLayer).Box(0.2f, 1.2f);
 
             GameObject m = Module("Jeep", 8, easy);
             GameObject jeep = Obj("Jeep", m, 0, 1).With<Animator>().With<Jeep>(j => { j.explosionPrefab = Explosion; j.smokePrefab = Smoke; });

@@ -129,6 +129,7 @@ namespace Host
                 });
             }
             Label(canvas, "Version", "VERSION {VERSION}").gameObject.Add<VersionReplacer>();
+            Button(canvas, "BackButton", "BACK").With<Fading>(f => { f.fadeOutTexture = new Texture2D(4, 4); f.fadeSpeed = 2; }).Add<SceneTransition>();
         }
 
         private static void BuildLoading()
