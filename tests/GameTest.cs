@@ -21,6 +21,25 @@ namespace Tests
             Host.Scenes.RegisterAll();
         }
 
+        /// <summary>
+        /// What the action prints to standard output.
+        /// </summary>
+        internal static string Output(Action action)
+        {
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
         public void Dispose()
         {
             EngineHost.Reset();

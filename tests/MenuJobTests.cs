@@ -63,21 +63,6 @@ namespace Tests
             return frames;
         }
 
-        private static string Output(Action action)
-        {
-            TextWriter original = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(original);
-            }
-            return output.ToString();
-        }
 
         private static SelectChoppa LoadSelect()
         {

@@ -47,21 +47,6 @@ namespace Tests
             return GameObject.Find(root).transform.Find(path).gameObject;
         }
 
-        private static string Output(Action action)
-        {
-            TextWriter original = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(original);
-            }
-            return output.ToString();
-        }
 
         [Theory]
         [InlineData(3, 0, "--+--+")]

@@ -591,6 +591,12 @@ public abstract class LevelConfig : MonoBehaviour
     {
         levelState = LevelState.RUNNING;
         missionManager.CheckForMissions();
+        EveryplayManager everyplay = FindObjectOfType<EveryplayManager>();
+        if (everyplay != null)
+        {
+            everyplay.SetupMetadata(levelNumber, GlobalPlayerState.Instance.SelectedChoppa);
+            everyplay.StartRecording();
+        }
 
         if (Application.platform == RuntimePlatform.tvOS && levelState == LevelState.RUNNING && !GlobalPlayerState.Instance.HasPassedTutorial)
         {
@@ -785,6 +791,10 @@ public abstract class LevelConfig : MonoBehaviour
         if (MusicPlayer.Instance != null)
         {
             MusicPlayer.Instance.StopMusic();
+        }
+        if (FindObjectOfType<EveryplayManager>() != null)
+        {
+            FindObjectOfType<EveryplayManager>().StopRecording();
         }
 
 
