@@ -72,6 +72,8 @@ namespace Tests
 
         public PromotionTests()
         {
+            // The feed server answers from the thread pool, which must not starve on a small machine.
+            ThreadPool.SetMinThreads(8, 8);
             EngineHost.Reset();
             Directory.CreateDirectory(folder);
             Application.persistentDataPath = folder;
