@@ -118,14 +118,16 @@ namespace Tests
             Assert.True(player.transform.position.y > start.y + 3);
             Assert.InRange(player.RigidBody.velocity.magnitude, 1, player.GetComponent<MaxSpeed>().maxSpeed + 0.01f);
 
+            // Letting go hovers, and the stick does nothing until the settings' toggle turns it on.
             Input.SetMouse(Vector3.zero, false);
+            DragStick();
             Contacts.Frames(3);
             Assert.Equal(PlayerLogic.PlayerState.HOVERING, player.state);
 
-            VirtualJoystick stick = Object.FindObjectOfType<VirtualJoystick>();
-            stick.isEnabled = true;
-            stick.OnPointerDown(new PointerEventData(EventSystem.current) { position = new Vector2(100, 100) });
-            stick.OnDrag(new PointerEventData(EventSystem.current) { position = new Vector2(300, 100) });
+            PlayerPrefs.SetFloat(VirtualJoystick.PrefsKey, 1);
+            StartLevel("testscene");
+            player = Object.FindObjectOfType<PlayerLogic>();
+            DragStick();
             float x = player.transform.position.x;
             Contacts.Frames(30);
             Assert.Equal(PlayerLogic.PlayerState.MOVING, player.state);
@@ -134,6 +136,13 @@ namespace Tests
             Transform ladder = player.GetComponentInChildren<ExternalLadder>().transform;
             Assert.Equal(5 + 2, ladder.childCount);
             Assert.Equal("Ladder", ladder.GetChild(6).tag);
+        }
+
+        private static void DragStick()
+        {
+            VirtualJoystick stick = Object.FindObjectOfType<VirtualJoystick>();
+            stick.OnPointerDown(new PointerEventData(EventSystem.current) { position = new Vector2(100, 100) });
+            stick.OnDrag(new PointerEventData(EventSystem.current) { position = new Vector2(300, 100) });
         }
 
         [Fact]
@@ -224,6 +233,24 @@ namespace Tests
             LevelConfig.instance.GoToMainMenu();
             Contacts.Frames(40);
             Assert.Equal("menutest", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void SurvivalTimesTheFlightOnTheHudKeepsTheBestAndReportsItInMilliseconds()
+        {
+            Application.platform = RuntimePlatform.Android;
+            LevelConfig level = StartLevel("survival");
+            Contacts.Frames(150);
+            Assert.InRange(level.stopwatchTimer, 2.4f, 2.6f);
+            Text stopwatch = Menu("Hud/Stopwatch").GetComponent<Text>();
+            Assert.StartsWith("00:02:", stopwatch.text);
+
+            string output = Output(() => { Crash(); Contacts.Frames(180); });
+            string shown = stopwatch.text;
+            Contacts.Frames(30);
+            Assert.Equal(shown, stopwatch.text);
+            Assert.Contains("report score " + (int)(level.stopwatchTimer * 1000) + " to SURVIVAL_LEADERBOARD_ID", output);
+            Assert.Equal(level.stopwatchTimer, GlobalPlayerState.Instance.BestTime);
         }
 
         [Fact]

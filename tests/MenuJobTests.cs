@@ -127,6 +127,19 @@ namespace Tests
             Assert.Equal("OTHER GAME", Find<CrossPromoDialog>("Canvas/CrossPromoDialog").nameText.text);
             Assert.True(Shown("Canvas/GdprDialog"));
             Assert.False(Shown("Canvas/VirtualJoystickDialog"));
+
+            // Consent is asked once; after the tutorial the stick dialog opens once.
+            Find<MainMenu>("MainMenu").AcceptGDPRConsent();
+            Assert.False(Shown("Canvas/GdprDialog"));
+            State.OnFinishTutorial();
+            for (int visit = 0; visit < 2; visit++)
+            {
+                EngineHost.LoadScene("menutest");
+                EngineHost.Frames(2);
+                Assert.False(Shown("Canvas/GdprDialog"));
+                Assert.Equal(visit == 0, Shown("Canvas/VirtualJoystickDialog"));
+                Find<MainMenu>("MainMenu").CloseVirtualJoystickDialog();
+            }
         }
 
         [Fact]
@@ -195,6 +208,11 @@ namespace Tests
             Assert.Equal(-80f, PlayerPrefs.GetFloat("SoundVolume"));
             Assert.Equal(0f, PlayerPrefs.GetFloat("MusicVolume", 1));
             Assert.Equal("SOUND: OFF", Find<Text>("Canvas/SoundToggle/Label").text);
+            Toggle stick = Find<Toggle>("Canvas/StickToggle");
+            Assert.False(stick.isOn);
+            stick.isOn = true;
+            Assert.Equal(1f, PlayerPrefs.GetFloat(VirtualJoystick.PrefsKey));
+            Assert.Equal("STICK: ON", Find<Text>("Canvas/StickToggle/Label").text);
             Assert.Equal("VERSION 2.5", Find<Text>("Canvas/Version").text);
         }
 
@@ -215,6 +233,8 @@ namespace Tests
             EngineHost.Frames(2);
             Assert.IsType<BasicChoppa>(select.DisplayedChoppa);
             Assert.Equal("RESCUE", Find<Text>("Canvas/UIParent/ChoppaName").text);
+            // The bars read the new preview, not the one it replaced.
+            Assert.Equal(54f, Find<RectTransform>("Canvas/UIParent/Stats/Engine/Bar").sizeDelta.x);
             Assert.False(Shown("Canvas/UIParent/PlayButton"));
             Assert.IsType<StarterChoppa>(State.SelectedChoppa);
 

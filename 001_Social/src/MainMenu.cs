@@ -147,6 +147,26 @@ public class MainMenu : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The consent dialog's button: the consent is saved, so the dialog does not open again.
+    /// </summary>
+    public void AcceptGDPRConsent()
+    {
+        GlobalPlayerState.Instance.isGDPRConsentGiven = true;
+        GlobalPlayerState.Save();
+        gdprDialog.SetActive(false);
+    }
+
+    /// <summary>
+    /// The joystick dialog's button: it is shown only once.
+    /// </summary>
+    public void CloseVirtualJoystickDialog()
+    {
+        GlobalPlayerState.Instance.isVirtualJoystickDialogShown = true;
+        GlobalPlayerState.Save();
+        virtualJoystickDialog.SetActive(false);
+    }
+
     public static void ProcessAuthentication(bool success)
     {
         // If both requests are pending, the leaderboard opens and the achievement request stays

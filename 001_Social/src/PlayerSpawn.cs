@@ -31,8 +31,11 @@ public class PlayerSpawn : MonoBehaviour
 
         GameObject prefab = Array.Find(choppaPrefabs, p => p.GetComponent<ChoppaPrefabType>().choppaId == choppa.Id);
 
+        // Destroy takes effect at the end of the frame; deactivating first keeps the old chopper
+        // out of lookups such as the stats bars' FindObjectOfType.
         if (spawnedPlayer != null)
         {
+            spawnedPlayer.SetActive(false);
             Destroy(spawnedPlayer);
         }
 

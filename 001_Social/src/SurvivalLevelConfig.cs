@@ -3,10 +3,12 @@ using UnityEngine;
 
 /// <summary>
 /// Configuration for the survival level. The time flown on the stopwatch is the result; the best
-/// one is kept when the chopper goes down.
+/// one is kept when the chopper goes down, and the score is that time in milliseconds.
 /// </summary>
 public class SurvivalLevelConfig : LevelConfig
 {
+    private StopwatchTimer stopwatch;
+
     protected override string GetAssetPath()
     {
         return "Survival/";
@@ -18,6 +20,28 @@ public class SurvivalLevelConfig : LevelConfig
         {
             MusicPlayer.Instance.StartSurvivalMusic();
         }
+        stopwatch = FindObjectOfType<StopwatchTimer>();
+    }
+
+    /// <summary>
+    /// The HUD stopwatch runs while the level runs, as stopwatchTimer counts: it starts when the
+    /// level runs and stops when the chopper goes down.
+    /// </summary>
+    void LateUpdate()
+    {
+        if (levelState == LevelState.RUNNING)
+        {
+            stopwatch.StartStopwatch();
+        }
+        else
+        {
+            stopwatch.StopStopwatch();
+        }
+    }
+
+    public override int GetScore()
+    {
+        return (int)(stopwatchTimer * 1000);
     }
 
     /// <summary>

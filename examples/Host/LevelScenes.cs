@@ -40,7 +40,9 @@ namespace Host
             Button(hud, "PauseButton", "PAUSE");
             Text help = Label(hud, "HelpText", string.Empty);
             Label(hud, "Coins", string.Empty).gameObject.Add<CoinTextUpdater>();
-            Label(hud, "Stopwatch", string.Empty).gameObject.Add<StopwatchTimer>();
+            Scenes.Rank(hud);
+            if (survival)
+                Label(hud, "Stopwatch", string.Empty).gameObject.Add<StopwatchTimer>();
             Obj("Joystick", hud).With<Image>().Add<VirtualJoystick>();
             Obj("MissionProgress", hud).With<AudioSource>().Add<MissionProgress>(m =>
             {
@@ -105,8 +107,8 @@ namespace Host
         }
 
         /// <summary>
-        /// The guided steps: a hold-to-fly button, hints swapped by triggers along the way, and the
-        /// talker.
+        /// The guided steps: a hold-to-fly button, hints swapped by triggers along the way (the raft
+        /// step ends the hook step, so flying back does not bring its hint back), and the talker.
         /// </summary>
         private static void TutorialObjects(GameObject hud)
         {
@@ -116,9 +118,10 @@ namespace Host
             GameObject raft = Label(hud, "HintRaft", "NOW BRING THEM BACK TO THE RAFT").gameObject.Inactive();
             Button(hud, "HoldToFly", "HOLD TO FLY").Add<TutorialHelper>();
             Label(Obj("Talker", hud), "Text", string.Empty).transform.parent.gameObject.Add<Talker>();
-            Obj("HookStep", (Transform)null, -5, 4).With<TutorialTrigger>(t => { t.enabledObjects = new[] { hook }; t.disabledObjects = new[] { fly }; }).Box(1, 12, true);
+            GameObject hookStep = Obj("HookStep", (Transform)null, -5, 4).With<TutorialTrigger>(t => { t.enabledObjects = new[] { hook }; t.disabledObjects = new[] { fly }; });
+            hookStep.Box(1, 12, true);
             Obj("CentreStep", (Transform)null, 0, 4).With<TutorialTrigger>(t => { t.enabledObjects = new GameObject[0]; t.disabledObjects = new GameObject[0]; t.snapToPosition = true; }).Box(0.5f, 0.5f, true);
-            Obj("RaftStep", (Transform)null, 12, 4).With<TutorialTrigger>(t => { t.enabledObjects = new[] { raft }; t.disabledObjects = new[] { hook }; }).Box(1, 12, true);
+            Obj("RaftStep", (Transform)null, 12, 4).With<TutorialTrigger>(t => { t.enabledObjects = new[] { raft }; t.disabledObjects = new[] { hook, hookStep }; }).Box(1, 12, true);
         }
     }
 }

@@ -76,15 +76,16 @@ namespace Host
                 s.baseSpawnTime = 0.05f;
             });
             missile = Prefab("Missile");
-            missile.Body(1, 0);
-            missile.Box(0.5f, 0.2f);
+            missile.Body(1, 0).drag = 1;
+            missile.Box(0.2f, 0.5f);
+            missile.Add<ConstantForce2D>(f => f.relativeForce = new Vector2(0, 10));
             missile.Add<ExplodeOnHit>(e => { e.explosionPrefab = Explosion; e.neededExplosionForce = 0.5f; });
             grenade = Prefab("Grenade").With<Grenade>().With<ExplosionEffectApplier>();
             grenade.Body(1, 1);
             grenade.Circle(0.2f);
             grenade.Add<ExplodeOnHit>(e => { e.explosionPrefab = Explosion; e.neededExplosionForce = 1; });
             lavaBall = Prefab("LavaBall").With<AudioSource>().With<Animator>()
-                .With<LavaBall>(l => { l.explodeClip = Clip("lava"); l.onHitClip = Clip("hiss"); l.fireForceMagnitude = 5000; });
+                .With<LavaBall>(l => { l.explodeClip = Clip("lava"); l.onHitClip = Clip("hiss"); l.fireForceMagnitude = 15000; });
             lavaBall.Body(100, 1);
             lavaBall.Circle(0.3f);
         }
@@ -321,7 +322,7 @@ namespace Host
             m = Module("Seagulls", 8, medium);
             Obj("Seagull", m, -2, 1.5f).With<Animator>().With<Seagull>(s =>
             {
-                s.attackSound = Clip("caw"); s.idleSound = Clip("squawk"); s.hitSounds = Clips("hit"); s.featherParticlePrefab = Feathers;
+                s.attackSound = Clip("caw"); s.idleSound = Clip("squawk"); s.hitSounds = Clips("hit"); s.featherParticlePrefab = Feathers; s.seagullAttackForce = 300;
             }).Body(2, 0).freezeRotation = true;
             m.transform.Find("Seagull").gameObject.Circle(0.3f);
             GameObject rock = Obj("RockSeagull", m, 2, 1);
@@ -380,7 +381,7 @@ namespace Host
             Obj("Thruster", drone).Add<RaycastWindParticles>(r => { r.minDistance = 5; r.emissionRate = 5; r.particlePrefab = Dust; r.mask = ~0; });
 
             m = Module("Sawblade", 8, medium);
-            GameObject saw = Obj("Sawblade", m, 0, 1.5f).With<AudioSource>();
+            GameObject saw = Obj("Sawblade", m, 0, 2).With<AudioSource>();
             saw.Body(20, 0);
             saw.Circle(1);
             saw.Add<HingeJoint2D>(h => { h.useMotor = true; h.motor = new JointMotor2D { motorSpeed = 500, maxMotorTorque = 1000 }; });
@@ -411,9 +412,11 @@ namespace Host
 
             m = Module("Crane", 8, easy);
             GameObject arm = Solid("Arm", m, -2, 3, 4, 0.3f);
-            arm.Body(100, 0);
-            GameObject load = Solid("Load", m, 0, 1.5f, 1, 1);
-            load.Body(50, 0);
+            Rigidbody2D armBody = arm.Body(100, 0);
+            GameObject load = Solid("Load", m, 0, 1.5f, 1, 1, "rope2D");
+            load.Body(50);
+            load.Add<HingeJoint2D>(h => h.connectedBody = armBody);
+            load.Add<Breakable>();
             load.Add<ExplodeOnObjectHit>(e => { e.targetObject = m.transform.Find("Deck").gameObject; e.explosionPrefab = Explosion; });
             Obj("Hook", m, 0, 3).Add<SimpleRope>(r => { r.connectedBodyA = arm; r.connectedBodyB = load; r.ropePrefab = ropePiece; r.connectedAnchor = new Vector3(0, 0.5f, 0); });
             Obj("Sensor", m, 3, 1).With<Trigger>(t => t.triggerables = new Triggerable[0]).Box(1, 1, true);
@@ -431,6 +434,7 @@ namespace Host
             GameObject jeep = Obj("Jeep", m, 0, 1).With<Animator>().With<Jeep>(j => { j.explosionPrefab = Explosion; j.smokePrefab = Smoke; });
             jeep.Body(800, 0);
             jeep.Box(2, 1);
+            Barrel(m, 2);
 
             m = Module("Tank", 10, easy);
             GameObject tank = Obj("Tank", m, 0, 1).With<Animator>();

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
@@ -12,8 +13,9 @@ namespace Host
     /// <summary>
     /// Plays Unity's part: registers the scenes, starts at the splash screen and then runs the
     /// commands read from standard input, one a line, until quit, the end of input or
-    /// Application.Quit. Settings: GAME_DATA_PATH (saved data) and DEBUG_BUILD=1 (a debug build's
-    /// logging and keys); PROMOTION_FEED_URL is read by the game.
+    /// Application.Quit. Settings: GAME_DATA_PATH (saved data), DEBUG_BUILD=1 (a debug build's
+    /// logging and keys) and GAME_PLATFORM (a RuntimePlatform name); PROMOTION_FEED_URL is read by
+    /// the game.
     /// </summary>
     public static class Program
     {
@@ -22,6 +24,9 @@ namespace Host
             string data = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
             Application.persistentDataPath = string.IsNullOrEmpty(data) ? Path.Combine(Path.GetTempPath(), "choppa-rescue") : data;
             Debug.isDebugBuild = Environment.GetEnvironmentVariable("DEBUG_BUILD") == "1";
+            string platform = Environment.GetEnvironmentVariable("GAME_PLATFORM");
+            if (!string.IsNullOrEmpty(platform))
+                Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), platform, true);
 
             Scenes.RegisterAll();
             EngineHost.LoadScene(Scenes.Splash);
@@ -53,6 +58,7 @@ namespace Host
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true)); break;
                 case "mouse": Input.SetMouse(new Vector3(Number(w[1]), Number(w[2])), w.Length < 4 || w[3] == "on"); break;
                 case "click": Click(Find(w[1]), w[2], w.Length > 3 ? w[3] : null); break;
+                case "pointer": Pointer(Find(w[1]), w[2], new Vector2(Number(w[3]), Number(w[4]))); break;
                 case "toggle": Find(w[1]).GetComponent<Toggle>().isOn = w[2] == "on"; break;
                 case "scene": EngineHost.LoadScene(w[1]); break;
                 case "show": Show(); break;
@@ -103,6 +109,24 @@ namespace Host
             object[] args = method.GetParameters().Select(p => arg == null || !(p.ParameterType.IsPrimitive || p.ParameterType == typeof(string))
                 ? null : Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
             method.Invoke(component, args);
+        }
+
+        /// <summary>
+        /// As the event system does for a press, a drag or a release at a screen point: the
+        /// object's handlers of that phase get the point.
+        /// </summary>
+        private static void Pointer(GameObject go, string phase, Vector2 position)
+        {
+            PointerEventData data = new PointerEventData(EventSystem.current) { position = position };
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (phase == "down" && c is IPointerDownHandler down)
+                    down.OnPointerDown(data);
+                else if (phase == "drag" && c is IDragHandler drag)
+                    drag.OnDrag(data);
+                else if (phase == "up" && c is IPointerUpHandler up)
+                    up.OnPointerUp(data);
+            }
         }
 
         /// <summary>

@@ -55,7 +55,18 @@ namespace Host
             Camera();
             Obj("Splash").With<Fading>(f => { f.fadeOutTexture = new Texture2D(4, 4); f.fadeSpeed = 1; }).Add<SplashScreen>(s => s.splashDuration = 1);
             Obj("FPS").With<EnableByPlatform>(e => e.platforms = new[] { RuntimePlatform.WindowsEditor, RuntimePlatform.OSXEditor }).Add<FPSDisplay>();
-            Label(Canvas(), "Logo", "CHOPPA RESCUE");
+            Label(Canvas(), "Logo", "SPLASH");
+        }
+
+        /// <summary>
+        /// The rank text and its progress bar, shown in the menu, choppa select and the level's HUD.
+        /// </summary>
+        public static void Rank(GameObject parent)
+        {
+            GameObject rank = Label(parent, "Rank", string.Empty).gameObject.With<RankText>(r => r.rankUpParticle = Prefabs.RankUp);
+            Image current = Obj("CurrentProgress", rank).Add<Image>();
+            RawImage next = Obj("NewProgress", rank).Add<RawImage>();
+            rank.Add<RankProgress>(r => { r.currentProgress = current; r.newProgress = next; });
         }
 
         private static GameObject Dialog(GameObject canvas, string name, string text)
@@ -76,7 +87,7 @@ namespace Host
                 promotions = new System.Collections.Generic.List<Promotion>()
             });
             GameObject canvas = Canvas();
-            canvas.Add<UIScaler>(u => { u.uiElements = new[] { Label(canvas, "Title", "CHOPPA RESCUE").gameObject }; u.scaleAmount = 1; });
+            canvas.Add<UIScaler>(u => { u.uiElements = new[] { Label(canvas, "Title", "MAIN MENU").gameObject }; u.scaleAmount = 1; });
             Obj("Background", canvas).With<Image>().Add<ScrollTexture>(s => s.x = 0);
             Obj("Choppa", canvas, 0, 100).With<Image>().Add<TweenUpAndDown>(t => { t.amount = 10; t.duration = 1; });
             GameObject play = Button(canvas, "PlayButton", "PLAY");
@@ -90,10 +101,7 @@ namespace Host
                 .With<DisableByPlatform>(d => d.disableForPlatforms = new[] { RuntimePlatform.IPhonePlayer, RuntimePlatform.tvOS });
             canvas.Add<NavigationDisablerByPlatform>(n => n.buttons = Buttons(play, board, achievements, settings, exit));
 
-            GameObject rank = Label(canvas, "Rank", string.Empty).gameObject.With<RankText>(r => r.rankUpParticle = Prefabs.RankUp);
-            Image current = Obj("CurrentProgress", rank).Add<Image>();
-            RawImage next = Obj("NewProgress", rank).Add<RawImage>();
-            rank.Add<RankProgress>(r => { r.currentProgress = current; r.newProgress = next; });
+            Rank(canvas);
             GameObject debug = Obj("Debug", canvas).With<EnableByPlatform>(e => e.platforms = new[] { RuntimePlatform.WindowsEditor, RuntimePlatform.OSXEditor });
             Label(debug, "RankDebug", string.Empty).gameObject.Add<RankDebugText>();
 
@@ -108,7 +116,9 @@ namespace Host
             });
             Button(promo, "CloseButton", "CLOSE");
             GameObject joystick = Dialog(canvas, "VirtualJoystickDialog", "TRY THE ON-SCREEN STICK IN THE SETTINGS");
+            Button(joystick, "OkButton", "OK");
             GameObject gdpr = Dialog(canvas, "GdprDialog", "WE USE ADS AND ANALYTICS. OK?");
+            Button(gdpr, "OkButton", "OK");
             Obj("MainMenu").Add<MainMenu>(m =>
             {
                 m.customMouseCursorTexture = new Texture2D(4, 4); m.exitDialog = exitDialog; m.crosspromoDialog = promo;
@@ -128,6 +138,11 @@ namespace Host
                     p.text = label; p.key = sound + "Volume"; p.onText = sound.ToUpper() + ": OFF"; p.offText = sound.ToUpper() + ": ON";
                 });
             }
+            Text stick;
+            Toggle(canvas, "StickToggle", out stick).Add<PersistentToggle>(p =>
+            {
+                p.text = stick; p.key = VirtualJoystick.PrefsKey; p.onValue = 1; p.offValue = 0; p.onText = "STICK: ON"; p.offText = "STICK: OFF";
+            });
             Label(canvas, "Version", "VERSION {VERSION}").gameObject.Add<VersionReplacer>();
             Button(canvas, "BackButton", "BACK").With<Fading>(f => { f.fadeOutTexture = new Texture2D(4, 4); f.fadeSpeed = 2; }).Add<SceneTransition>();
         }

@@ -30,8 +30,7 @@ namespace Host
             Prefabs.Bind(ui, "ChoppaInfo", "{}", "DisplayedChoppa.Info");
             Prefabs.Bind(ui, "RequiredRank", "ui.select.requiredRank", "DisplayedChoppa.MinRank", true).gameObject.Add<RequiredRank>();
             Label(ui, "Coins", string.Empty).gameObject.Add<CoinTextUpdater>();
-            GameObject rank = Label(ui, "Rank", string.Empty).gameObject.With<RankText>(r => r.rankUpParticle = Prefabs.RankUp);
-            rank.Add<RankProgress>(r => { r.currentProgress = Obj("CurrentProgress", rank).Add<Image>(); r.newProgress = Obj("NewProgress", rank).Add<RawImage>(); });
+            Scenes.Rank(ui);
 
             GameObject stats = Obj("Stats", ui).With<StatsBar>();
             StatsRow<ArmorStatsBar, ArmorStatsUIBar>(stats, "Armor");

@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: the Android Java bridge. Each call is recorded and printed;
-// nothing reaches a device.
+// nothing reaches a device, but a java.io.File answers exists from the disk.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +8,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// A Java object. Calls returning an object give a stand-in object, named after the member;
-    /// strings come back empty and other values as their default.
+    /// strings come back empty and other values as their default, except exists on a java.io.File
+    /// made with a path, which tells whether that file is on disk.
     /// </summary>
     public class AndroidJavaObject : IDisposable
     {
@@ -18,10 +19,13 @@ namespace UnityEngine
         public static readonly List<string> Calls = new List<string>();
 
         private readonly string className;
+        private readonly string path;
 
         public AndroidJavaObject(string className, params object[] args)
         {
             this.className = className;
+            if (className == "java.io.File" && args != null && args.Length > 0)
+                path = args[0] as string;
             Record("new", args);
         }
 
@@ -44,6 +48,8 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args)
         {
             Record(methodName, args);
+            if (methodName == "exists" && path != null && typeof(T) == typeof(bool))
+                return (T)(object)System.IO.File.Exists(path);
             return Result<T>(methodName);
         }
 

@@ -1,7 +1,7 @@
-// Stands in for the Unity engine: 2D bodies, colliders, joints and queries. Bodies integrate
-// gravity, drag and forces each fixed step; queries use plain geometry (circles and axis-aligned
-// boxes). There is no collision solver: contacts are delivered with EngineHost.SendTrigger and
-// EngineHost.SendCollision.
+// Stands in for the Unity engine: 2D bodies, constant forces, colliders, joints and queries.
+// Bodies integrate gravity, drag and forces each fixed step; queries use plain geometry (circles
+// and axis-aligned boxes). There is no collision solver: contacts are delivered with
+// EngineHost.SendTrigger and EngineHost.SendCollision.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -78,6 +78,23 @@ namespace UnityEngine
                 position += velocity * dt;
             if (angularVelocity != 0)
                 rotation += angularVelocity * dt;
+        }
+    }
+
+    /// <summary>
+    /// Pushes its object's body each fixed step with force, plus relativeForce turned by the
+    /// object's rotation.
+    /// </summary>
+    public class ConstantForce2D : Behaviour
+    {
+        public Vector2 force;
+        public Vector2 relativeForce;
+
+        internal void Apply()
+        {
+            Rigidbody2D body = GetComponent<Rigidbody2D>();
+            if (enabled && body != null)
+                body.AddForce(force + (Vector2)(transform.rotation * relativeForce));
         }
     }
 
@@ -333,8 +350,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Gravity, the body step and the geometric queries over the enabled colliders of active
-    /// objects.
+    /// Gravity, the constant forces, the body step and the geometric queries over the enabled
+    /// colliders of active objects.
     /// </summary>
     public static class Physics2D
     {
@@ -352,6 +369,8 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
+            foreach (ConstantForce2D push in EngineHost.FindAll(typeof(ConstantForce2D)).ToArray())
+                push.Apply();
             foreach (Rigidbody2D body in EngineHost.FindAll(typeof(Rigidbody2D)).ToArray())
                 body.Step(dt);
         }
