@@ -328,6 +328,7 @@ namespace Tests
             Assert.Contains("putExtra(\"\", \"I got to stage 1 in @ChoppaGame!", output);
             Assert.Contains("java.io.File.new(\"" + Application.persistentDataPath + "/screenshot.png\")", output);
             Assert.True(File.Exists(Application.persistentDataPath + "/screenshot.png"));
+            Assert.Contains("putExtra(\"\", <fromFile>)", output);
         }
 
         [Fact]
