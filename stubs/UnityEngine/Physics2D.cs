@@ -90,10 +90,9 @@ namespace UnityEngine
         public Vector2 force;
         public Vector2 relativeForce;
 
-        internal void Apply()
+        internal void Apply(Rigidbody2D body)
         {
-            Rigidbody2D body = GetComponent<Rigidbody2D>();
-            if (enabled && body != null)
+            if (enabled)
                 body.AddForce(force + (Vector2)(transform.rotation * relativeForce));
         }
     }
@@ -369,10 +368,11 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
-            foreach (ConstantForce2D push in EngineHost.FindAll(typeof(ConstantForce2D)).ToArray())
-                push.Apply();
             foreach (Rigidbody2D body in EngineHost.FindAll(typeof(Rigidbody2D)).ToArray())
+            {
+                body.GetComponent<ConstantForce2D>()?.Apply(body);
                 body.Step(dt);
+            }
         }
 
         private static IEnumerable<Collider2D> Colliders(int layerMask)
