@@ -6,9 +6,9 @@ namespace Host
 {
     /// <summary>
     /// The part of Unity's 2D physics that the engine stand-in leaves to its host: after each frame
-    /// it finds the colliders whose shapes overlap and sends them the trigger or collision messages
-    /// (Enter, Stay, Exit), and it keeps a body held by a hinge joint at its connected body's
-    /// anchor. There is no collision response.
+    /// it finds the colliders whose shapes overlap, once their scripts have had Start, and sends
+    /// them the trigger or collision messages (Enter, Stay, Exit), and it keeps a body held by a
+    /// hinge joint at its connected body's anchor. There is no collision response.
     /// </summary>
     public static class Contacts
     {
@@ -35,7 +35,8 @@ namespace Host
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
-                    if (Overlap(bounds[i], bounds[j]) && CanTouch(colliders[i], colliders[j]))
+                    if (Overlap(bounds[i], bounds[j]) && CanTouch(colliders[i], colliders[j])
+                        && EngineHost.Started(colliders[i]) && EngineHost.Started(colliders[j]))
                         now.Add((colliders[i], colliders[j]));
 
             HashSet<(Collider2D, Collider2D)> before = touching;

@@ -237,6 +237,17 @@ namespace UnityEngine
             Deliver(b, "OnCollision" + phase + "2D", new Collision2D(a, -relative, point, -normal));
         }
 
+        /// <summary>
+        /// Whether the scripts of the collider's object and its body's object have had their Start;
+        /// as in Unity, no contact reaches a script before that.
+        /// </summary>
+        public static bool Started(Collider2D collider)
+        {
+            Rigidbody2D body = collider.attachedRigidbody;
+            return new[] { collider.gameObject, body != null ? body.gameObject : null }.Where(go => go != null)
+                .All(go => go.components.All(c => !(c is MonoBehaviour) || c.started || !c.enableCalled || c.destroyed));
+        }
+
         private static Vector2 Velocity(Collider2D collider)
         {
             Rigidbody2D body = collider.attachedRigidbody;
