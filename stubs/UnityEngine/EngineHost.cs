@@ -243,9 +243,7 @@ namespace UnityEngine
         /// </summary>
         public static bool Started(Collider2D collider)
         {
-            Rigidbody2D body = collider.attachedRigidbody;
-            return new[] { collider.gameObject, body != null ? body.gameObject : null }.Where(go => go != null)
-                .All(go => go.components.All(c => !(c is MonoBehaviour) || c.started || !c.enableCalled || c.destroyed));
+            return Receivers(collider).All(go => !go.components.Any(WaitsForStart));
         }
 
         private static Vector2 Velocity(Collider2D collider)
@@ -254,13 +252,21 @@ namespace UnityEngine
             return body != null ? body.velocity : Vector2.zero;
         }
 
-        private static void Deliver(Collider2D receiver, string message, object argument)
+        /// <summary>
+        /// The objects whose scripts hear of a collider's contacts: its own and its body's.
+        /// </summary>
+        private static List<GameObject> Receivers(Collider2D receiver)
         {
             Rigidbody2D body = receiver.attachedRigidbody;
             List<GameObject> targets = new List<GameObject> { receiver.gameObject };
             if (body != null && body.gameObject != receiver.gameObject)
                 targets.Add(body.gameObject);
-            foreach (GameObject go in targets)
+            return targets;
+        }
+
+        private static void Deliver(Collider2D receiver, string message, object argument)
+        {
+            foreach (GameObject go in Receivers(receiver))
                 foreach (Component c in go.components.ToArray())
                     if (c.enableCalled && go.activeInHierarchy)
                         Call(c, message, argument);
@@ -389,7 +395,7 @@ namespace UnityEngine
                 {
                     foreach (Component c in go.components.ToArray())
                     {
-                        if (c is MonoBehaviour && !c.started && c.enableCalled && !c.destroyed && go.activeInHierarchy)
+                        if (WaitsForStart(c) && go.activeInHierarchy)
                         {
                             c.started = true;
                             any = true;
@@ -398,6 +404,11 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        private static bool WaitsForStart(Component c)
+        {
+            return c is MonoBehaviour && !c.started && c.enableCalled && !c.destroyed;
         }
 
         private static void Broadcast(string message)
