@@ -326,6 +326,17 @@ namespace Tests
         }
 
         [Fact]
+        public void OneBlastHitsAndPushesTheChopperOnceHoweverManyOfItsCollidersItReaches()
+        {
+            GlobalPlayerState.Instance.SelectedChoppa.Armor = 1;
+            PlayerLogic player = LoadLevel();
+            LevelJobTests.Hull().gameObject.AddComponent<CircleCollider2D>();
+            Object.Instantiate(Prefabs.Explosion, player.transform.position + new Vector3(1, 0), Quaternion.identity);
+            EngineHost.Frames(2);
+            Assert.False(player.IsDead());
+        }
+
+        [Fact]
         public void AnExplosionKnocksOutEachSeagullOnce()
         {
             PestControlMission mission = new PestControlMission();

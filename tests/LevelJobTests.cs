@@ -329,6 +329,8 @@ namespace Tests
             Assert.Contains("java.io.File.new(\"" + Application.persistentDataPath + "/screenshot.png\")", output);
             Assert.True(File.Exists(Application.persistentDataPath + "/screenshot.png"));
             Assert.Contains("putExtra(\"\", <fromFile>)", output);
+            output = Output(() => Object.FindObjectOfType<ShareUtil>().DoShareImageAndStatus(false));
+            Assert.Contains("setType(\"text/plain\")", output);
         }
 
         [Fact]

@@ -80,6 +80,15 @@ namespace Tests
             Assert.True(mission.Completed);
         }
 
+        [Fact]
+        public void AnEventStillReachesTheMissionAfterOneItCompletes()
+        {
+            GlobalPlayerState.Instance.Missions.Add(new LumberjackMission());
+            Mission next = Hold(new LumberjackMission());
+            Event(MissionEventType.DESTROY_SAWBLADE);
+            Assert.True(next.Completed);
+        }
+
         [Theory]
         [InlineData(typeof(SavePersonFromWaterMission), MissionEventType.PERSON_GRAB, null, true)]
         [InlineData(typeof(SavePersonFromWaterMission), MissionEventType.PERSON_GRAB, MissionEventType.PLAYER_DEATH, false)]

@@ -55,6 +55,12 @@ public class EveryplayManager : MonoBehaviour
         Everyplay.RecordingStopped += AssignMetadata;
     }
 
+    void OnDestroy()
+    {
+        Everyplay.ReadyForRecording -= OnReadyForRecording;
+        Everyplay.RecordingStopped -= AssignMetadata;
+    }
+
     void Update()
     {
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Spawned per blast: in Start it damages and pushes everything within radius, shakes the camera
@@ -17,14 +18,14 @@ public class Explosion : MonoBehaviour {
 		Vector2 explosionPos = new Vector2(selfPos.x, selfPos.y);
 		
 		Collider2D[] colliders = Physics2D.OverlapCircleAll(explosionPos, radius);
+		HashSet<PlayerLogic> hitPlayers = new HashSet<PlayerLogic>();
 		foreach (Collider2D hit in colliders) {
 			// Player colliders sit under a parent holding PlayerLogic; the force goes to that
 			// body, multiplied by choppaPowerIncreaser, e.g. 50000×100 = 5,000,000.
 			if (hit.transform.tag == Constants.TAG_PLAYER && hit.transform.parent != null) {
 				PlayerLogic playerLogic = hit.transform.parent.GetComponent<PlayerLogic>();
-				if (playerLogic != null) {
-					// A player with several colliders in range is damaged and pushed once per
-					// collider.
+				// A player with several colliders in range is damaged and pushed once.
+				if (playerLogic != null && hitPlayers.Add(playerLogic)) {
 					playerLogic.TakeDamage();
 					AddExplosionForce(playerLogic.RigidBody, power * choppaPowerIncreaser, selfPos, radius);
 				}

@@ -42,7 +42,7 @@ public class ExternalLadder : MonoBehaviour {
 				hingeJoint.connectedAnchor = new Vector3(0.0f, -0.125f);
 				hingeJoint.anchor = new Vector2(0.0f, 0.125f);
 				
-				ladderPiece.transform.position = parentTransform.position + new Vector3(0, i * -0.25f, 0);
+				ladderPiece.transform.position = parentTransform.position + new Vector3(0, -0.4f + i * -0.25f, 0);
 			}
 			
 			previousLadderPiece = ladderPiece;

@@ -699,7 +699,7 @@ public abstract class LevelConfig : MonoBehaviour
         // next stage.
         levelNumber++;
 
-        CurrentScore = levelNumber;
+        CurrentScore = levelNumber - 1;
         yield return new WaitForSeconds(2.5f);
         // Restart waits another 2.5 s, so the reload comes about 5 s after finishing. Both waits
         // use scaled time and stall while paused.

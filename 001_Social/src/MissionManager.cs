@@ -57,7 +57,7 @@ public class MissionManager : MonoBehaviour
             if (!mission.IsEnabled())
             {
                 // remove if it is disabled
-                play.Missions.RemoveAt(i);
+                play.Missions.RemoveAt(i--);
             }
             else
             {
@@ -212,7 +212,7 @@ public class MissionManager : MonoBehaviour
                         });
                     }
                     // RemoveMission
-                    play.Missions.RemoveAt(i);
+                    play.Missions.RemoveAt(i--);
                 }
                 else
                 {

@@ -44,7 +44,7 @@ public class MissionProgress : MonoBehaviour
 
             if (panel.GetComponent<MissionPanel>().stateTime > 4.25f)
             {
-                panels.RemoveAt(i);
+                panels.RemoveAt(i--);
                 Destroy(panel);
             }
         }

@@ -10,7 +10,7 @@ public class RandomRotation : MonoBehaviour
 	{
 		// Random.Range with floats includes both ends, so the added Z rotation lies between
 		// startAngle and endAngle inclusive.
-		transform.Rotate (new Vector3 (transform.rotation.x, transform.rotation.y, Random.Range (startAngle, endAngle)));
+		transform.Rotate (new Vector3 (0, 0, Random.Range (startAngle, endAngle)));
 	}
 	
 	// Update is called once per frame

@@ -18,7 +18,7 @@ public class RandomizeYPosition : MonoBehaviour {
 
 		// If no chunk matches, the roll was at or above chunk times length (possible from integer
 		// rounding), and the current Y is kept.
-		float yPos = transform.position.y;
+		float yPos = relativeToOriginalYPosition ? 0 : transform.position.y;
 
 		for (int i = 1; i <= yPositions.Length; i ++) {
 			if (roll < chunk * i) {

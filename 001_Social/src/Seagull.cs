@@ -138,7 +138,7 @@ public class Seagull : MonoBehaviour {
 	public void OnCollisionEnter2D(Collision2D collision) {
 		// there is a collider on the beak that hurts the player while the bird is attacking. We need this to not make noise nor particles.
 
-		if (collisionCooldownTimer <= 0) {
+		if (collisionCooldownTimer <= 0 && !collision.collider.isTrigger) {	// filter out beak collisions
 			// Sound and feathers play at most once per second for each bird, however many contacts
 			// happen.
 			collisionCooldownTimer = collisionCooldown;
@@ -146,10 +146,7 @@ public class Seagull : MonoBehaviour {
 			audioSource.Stop();
 			audioSource.clip = hitSounds.GetRandom();
 			audioSource.Play();
-			// Only non-trigger contacts spawn feathers, but the hit sound plays for both kinds.
-			if (!collision.collider.isTrigger) {	// filter out beak collisions
-				Instantiate(featherParticlePrefab, transform.position, Quaternion.identity);
-			}
+			Instantiate(featherParticlePrefab, transform.position, Quaternion.identity);
 		}
 	}
 

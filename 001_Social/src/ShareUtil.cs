@@ -40,6 +40,7 @@ public class ShareUtil : MonoBehaviour
         Camera.main.targetTexture = null;
         RenderTexture.active = null;
         byte[] bytes = screenshot.EncodeToPNG();
+        Destroy(screenshot);
         // Same fixed path the share methods read, so a new capture overwrites the last one.
         string filename = Application.persistentDataPath + "/screenshot.png";
         System.IO.File.WriteAllBytes(filename, bytes);

@@ -68,20 +68,19 @@ public class SimpleRope : MonoBehaviour
 
                 //Move it to the last position
                 go.transform.position = parent.position + (movementVector * (i + 1));
+            }
 
-                // The final segment also hinges to body B at the offset; with one segment there is
-                // no second segment, so body B gets no hinge.
-                if (i == rope_nr-1)
-                {
-                    HingeJoint2D playerJoint = go.AddComponent<HingeJoint2D>();
-                    playerJoint.connectedBody = connectedBodyB.GetComponent<Rigidbody2D>();
-                    playerJoint.autoConfigureConnectedAnchor = false;
-                    playerJoint.anchor = new Vector2(0f, -height);
+            // The final segment also hinges to body B at the offset, even when it is the only one.
+            if (i == rope_nr-1)
+            {
+                HingeJoint2D playerJoint = go.AddComponent<HingeJoint2D>();
+                playerJoint.connectedBody = connectedBodyB.GetComponent<Rigidbody2D>();
+                playerJoint.autoConfigureConnectedAnchor = false;
+                playerJoint.anchor = new Vector2(0f, -height);
 
-                    // The anchor is divided by body B's x scale because joint anchors are in local
-                    // space; this assumes uniform scale.
-                    playerJoint.connectedAnchor = connectedAnchor / connectedBodyB.transform.localScale.x;
-                }
+                // The anchor is divided by body B's x scale because joint anchors are in local
+                // space; this assumes uniform scale.
+                playerJoint.connectedAnchor = connectedAnchor / connectedBodyB.transform.localScale.x;
             }
 
             lastBody = go;

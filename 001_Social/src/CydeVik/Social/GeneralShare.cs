@@ -54,6 +54,7 @@ namespace CydeVik.Social
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TITLE"), title);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), text);
+            intentObject.Call<AndroidJavaObject>("setType", "text/plain");
             // The image is attached only if the file exists. Otherwise the text is shared without
             // it.
             if(!string.IsNullOrEmpty(imagePath))
