@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
     /// <summary>
-    /// The rules the level jobs rest on: the chopper's hit points, death, stall, somersaults and
+    /// The rules that level play rests on: the chopper's hit points, death, stall, somersaults and
     /// coins; the layout; the people; the camera drive; the desert ground; the hazards; and the
     /// rope and loot crate art.
     /// </summary>
@@ -64,12 +64,12 @@ namespace Tests
             GlobalPlayerState.Instance.SelectedChoppa.Armor = 1;
             PlayerLogic player = LoadLevel();
             Collider2D rock = new GameObject("Rock").AddComponent<BoxCollider2D>();
-            EngineHost.SendCollision(LevelJobTests.Hull(), rock, "Enter", new Vector2(player.chopperDamageVelocity * 0.9f, 0));
-            EngineHost.SendCollision(LevelJobTests.Hull(), rock, "Enter", new Vector2(player.chopperDamageVelocity * 1.1f, 0));
+            EngineHost.SendCollision(LevelTests.Hull(), rock, "Enter", new Vector2(player.chopperDamageVelocity * 0.9f, 0));
+            EngineHost.SendCollision(LevelTests.Hull(), rock, "Enter", new Vector2(player.chopperDamageVelocity * 1.1f, 0));
             Assert.False(player.IsDead());
 
             Collider2D saw = Place("Oil Rig/Blockers/1/Sawblade").transform.Find("Sawblade").GetComponent<Collider2D>();
-            EngineHost.SendCollision(saw, LevelJobTests.Hull(), "Enter", Vector2.zero);
+            EngineHost.SendCollision(saw, LevelTests.Hull(), "Enter", Vector2.zero);
             Assert.True(player.IsDead());
         }
 
@@ -78,12 +78,12 @@ namespace Tests
         [InlineData(Scenes.Tutorial, LevelConfig.LevelState.RESTARTING)]
         public void DeathInTheDieZoneHandsOverToTheLevelButTheLadderDoesNotDie(string scene, LevelConfig.LevelState handedOver)
         {
-            LevelConfig level = LevelJobTests.StartLevel(scene);
+            LevelConfig level = LevelTests.StartLevel(scene);
             PlayerLogic player = Object.FindObjectOfType<PlayerLogic>();
             EngineHost.SendTrigger(GameObject.Find("DeathZone").GetComponent<Collider2D>(), GameObject.FindGameObjectWithTag("Ladder").GetComponent<Collider2D>());
             Assert.False(player.IsDead());
 
-            LevelJobTests.Crash();
+            LevelTests.Crash();
             Contacts.Frames(1);
             Assert.True(player.IsDead());
             Assert.Equal(handedOver, level.levelState);
@@ -190,14 +190,14 @@ namespace Tests
         {
             SavePersonFromWaterMission mission = new SavePersonFromWaterMission();
             GlobalPlayerState.Instance.Missions.Add(mission);
-            LevelJobTests.StartLevel("testscene");
+            LevelTests.StartLevel("testscene");
             Collider2D person = Object.FindObjectOfType<Human>().GetComponent<Collider2D>();
             if (inSea)
                 EngineHost.SendTrigger(GameObject.Find("Sea").GetComponent<Collider2D>(), person);
             EngineHost.SendCollision(GameObject.FindGameObjectWithTag("Ladder").GetComponent<Collider2D>(), person);
-            LevelJobTests.ToRaft(person);
+            LevelTests.ToRaft(person);
             int coins = GlobalPlayerState.Instance.coins;
-            LevelJobTests.ToRaft(person);
+            LevelTests.ToRaft(person);
 
             Assert.Equal(inSea, mission.Completed);
             Assert.Equal(coins, GlobalPlayerState.Instance.coins);
@@ -235,11 +235,11 @@ namespace Tests
         {
             SavePersonNoHarmMission mission = new SavePersonNoHarmMission();
             GlobalPlayerState.Instance.Missions.Add(mission);
-            LevelJobTests.StartLevel("testscene");
+            LevelTests.StartLevel("testscene");
             Collider2D person = Object.FindObjectOfType<Human>().GetComponent<Collider2D>();
             Collider2D saw = Place("Oil Rig/Blockers/1/Sawblade").transform.Find("Sawblade").GetComponent<Collider2D>();
             EngineHost.SendCollision(saw, person, "Enter", Vector2.zero);
-            LevelJobTests.ToRaft(person);
+            LevelTests.ToRaft(person);
             Assert.False(mission.Completed);
             Assert.Contains(mission, GlobalPlayerState.Instance.Missions);
         }
@@ -330,7 +330,7 @@ namespace Tests
         {
             GlobalPlayerState.Instance.SelectedChoppa.Armor = 1;
             PlayerLogic player = LoadLevel();
-            LevelJobTests.Hull().gameObject.AddComponent<CircleCollider2D>();
+            LevelTests.Hull().gameObject.AddComponent<CircleCollider2D>();
             Object.Instantiate(Prefabs.Explosion, player.transform.position + new Vector3(1, 0), Quaternion.identity);
             EngineHost.Frames(2);
             Assert.False(player.IsDead());
@@ -368,7 +368,7 @@ namespace Tests
             PlayerLogic player = LoadLevel();
             Collider2D wind = Place("Oil Rig/Blockers/2/OilPump").transform.Find("Wind").GetComponent<Collider2D>();
             float x = player.RigidBody.velocity.x;
-            EngineHost.SendTrigger(wind, LevelJobTests.Hull(), "Stay");
+            EngineHost.SendTrigger(wind, LevelTests.Hull(), "Stay");
             Assert.True(player.RigidBody.velocity.x < x);
 
             Human person = Object.FindObjectOfType<Human>();

@@ -123,10 +123,10 @@ namespace Tests
         public void ARerollFromThePauseMenuDrawsAnotherMissionAndStartsTheCooldown()
         {
             GlobalPlayerState.Instance.Missions.Add(new SomersaultMission());
-            LevelJobTests.StartLevel("testscene");
+            LevelTests.StartLevel("testscene");
             Input.PressKey(KeyCode.Escape);
             Contacts.Frames(2);
-            Transform panels = LevelJobTests.Menu("PauseMenu/Missions");
+            Transform panels = LevelTests.Menu("PauseMenu/Missions");
             MissionPanel panel = panels.GetComponentInChildren<MissionPanel>();
             Assert.True(panel.transform.Find("RerollButton").GetComponent<Button>().interactable);
 

@@ -12,7 +12,7 @@ using Ads = AdNetwork.Ads;
 namespace Tests
 {
     /// <summary>
-    /// The rules under the menu jobs: ad counting and rewarded videos, the app store, bound texts
+    /// The rules under the menus: ad counting and rewarded videos, the app store, bound texts
     /// and bars, cooldown buttons, scene transitions and the rating prompt.
     /// </summary>
     public class StoreAndAdsTests : GameTest

@@ -11,12 +11,12 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
     /// <summary>
-    /// The level jobs, each started in a level scene the host builds: level start, flying, rescue,
+    /// The level play, each part started in a level scene the host builds: level start, flying, rescue,
     /// hazards, level flow, missions, loot and spawners, sharing and the tutorial.
     /// </summary>
-    public class LevelJobTests : GameTest
+    public class LevelTests : GameTest
     {
-        public LevelJobTests()
+        public LevelTests()
         {
             // The stage number and the high score flag are static and outlive a scene.
             LevelConfig.levelNumber = 1;

@@ -16,13 +16,13 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The menu side of the game, each job started from its scene as the host builds it: splash,
+    /// The menu side of the game, each part started from its scene as the host builds it: splash,
     /// main menu, settings, choppa select (browse, buy, upgrade, coins, levels, fly), loading
     /// screen, rank, achievements and the scenery.
     /// </summary>
-    public class MenuJobTests : GameTest
+    public class MenuTests : GameTest
     {
-        public MenuJobTests()
+        public MenuTests()
         {
             // AdManager keeps its counters in private statics for the whole run and has no reset.
             typeof(AdManager).GetField("countersStarted", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
@@ -72,7 +72,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job01_SplashTurnsTheOldMuteFlagIntoVolumesAndFadesToTheMenu()
+        public void SplashTurnsTheOldMuteFlagIntoVolumesAndFadesToTheMenu()
         {
             State.IsSoundMuted = true;
             GlobalPlayerState.Save();
@@ -92,7 +92,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job02_MainMenuStartSyncsSignsInPlaysMusicAndShowsTheAdsAndDialogs()
+        public void MainMenuStartSyncsSignsInPlaysMusicAndShowsTheAdsAndDialogs()
         {
             // A phone: desktop and TV players keep the saved EMP flags.
             Application.platform = RuntimePlatform.IPhonePlayer;
@@ -143,7 +143,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job03_MainMenuButtonsOpenTheirScreensLinksAndExit()
+        public void MainMenuButtonsOpenTheirScreensLinksAndExit()
         {
             EngineHost.LoadScene("menutest");
             EngineHost.Frames(2);
@@ -189,7 +189,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_SettingsTogglesKeepTheirLevelsInPlayerPrefsAndShowTheVersion()
+        public void SettingsTogglesKeepTheirLevelsInPlayerPrefsAndShowTheVersion()
         {
             PlayerPrefs.SetFloat("MusicVolume", -80f);
             Application.version = "2.5";
@@ -217,7 +217,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job05_ChoppaSelectBrowsesShowsStatsAndSelectsOnlyUnlockedChoppas()
+        public void ChoppaSelectBrowsesShowsStatsAndSelectsOnlyUnlockedChoppas()
         {
             SelectChoppa select = LoadSelect();
 
@@ -272,7 +272,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job06_BuyingWithCoinsOrInAppAndTooFewCoinsOffersCoins()
+        public void BuyingWithCoinsOrInAppAndTooFewCoinsOffersCoins()
         {
             State.GiveCoins(300);
             SelectChoppa select = LoadSelect();
@@ -313,7 +313,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job07_UpgradesCostCoinsOnceAndMaxingAllGivesTheAchievement()
+        public void UpgradesCostCoinsOnceAndMaxingAllGivesTheAchievement()
         {
             State.GiveCoins(100);
             SelectChoppa select = LoadSelect();
@@ -344,7 +344,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job08_CoinsForAnAdDoublerDesertUnlockLevelSelectAndFly()
+        public void CoinsForAnAdDoublerDesertUnlockLevelSelectAndFly()
         {
             State.OnFinishTutorial();
             SelectChoppa select = LoadSelect();
@@ -393,7 +393,7 @@ namespace Tests
         [Theory]
         [InlineData(false, "tutorial")]
         [InlineData(true, "survival")]
-        public void Job09_LoadingScreenLoadsTheChosenLevelOrTheTutorialFirst(bool passedTutorial, string expected)
+        public void LoadingScreenLoadsTheChosenLevelOrTheTutorialFirst(bool passedTutorial, string expected)
         {
             if (passedTutorial)
                 State.OnFinishTutorial();
@@ -406,7 +406,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job17_RankTextAndProgressFollowAwesomeness()
+        public void RankTextAndProgressFollowAwesomeness()
         {
             Application.platform = RuntimePlatform.WindowsEditor;
             State.awesomeness = 5;
@@ -431,7 +431,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job18_AchievementsAndLeaderboardsSignInFirstAndOwnedChoppasReportTheirs()
+        public void AchievementsAndLeaderboardsSignInFirstAndOwnedChoppasReportTheirs()
         {
             State.isFirstTimeGameServicesAuthentication = false;
             State.Choppas.Add(new MilitaryChoppa { Unlocked = true });
@@ -459,7 +459,7 @@ namespace Tests
         [InlineData(RuntimePlatform.WindowsEditor, true, true, false)]
         [InlineData(RuntimePlatform.Android, true, false, true)]
         [InlineData(RuntimePlatform.IPhonePlayer, false, false, true)]
-        public void Job24_MenuSceneryMovesAndFollowsThePlatform(RuntimePlatform platform, bool exit, bool debug, bool plainHighlight)
+        public void MenuSceneryMovesAndFollowsThePlatform(RuntimePlatform platform, bool exit, bool debug, bool plainHighlight)
         {
             Application.platform = platform;
             EngineHost.LoadScene("menutest");
@@ -474,7 +474,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job24_FpsDisplayCamerasCloudsAndReskinnedPeople()
+        public void FpsDisplayCamerasCloudsAndReskinnedPeople()
         {
             Application.platform = RuntimePlatform.WindowsEditor;
             EngineHost.LoadScene("splash");
