@@ -10,7 +10,7 @@ public abstract class BasicMission : Mission {
 
     public override float Progress {
         // goal must be nonzero; a goal of 0 gives infinity or NaN.
-        get { return (float) progress / (float) goal; }
+        get { return (float) progress / goal; }
         set {  }
     }
 

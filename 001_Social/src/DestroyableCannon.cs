@@ -25,7 +25,7 @@ public class DestroyableCannon : MonoBehaviour {
 		}
 
 		// Smoke effect for a bit
-		GameObject smoke = (GameObject) Instantiate(smokeParticlePrefab, transform.position, transform.rotation);
+		GameObject smoke = Instantiate(smokeParticlePrefab, transform.position, transform.rotation);
 		smoke.transform.localScale = new Vector3(2, 2, 2);
 		// Parented so the smoke follows the cannon if it moves.
 		smoke.transform.SetParent(transform);

@@ -184,7 +184,7 @@ public class Drone : MonoBehaviour
 			thruster.emissionRate = 0f;
 		}
 
-		GameObject smoke = (GameObject) Instantiate(smokePrefab, transform.position, Quaternion.identity);
+		GameObject smoke = Instantiate(smokePrefab, transform.position, Quaternion.identity);
 		smoke.transform.SetParent(transform);
 	}
 }

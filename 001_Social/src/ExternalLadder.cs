@@ -21,7 +21,7 @@ public class ExternalLadder : MonoBehaviour {
 		ladderPieces = new GameObject[ladderPieceCount];
 		
 		for (int i=0; i < ladderPieceCount; i++) {
-			GameObject ladderPiece = (GameObject) Instantiate(ladderPrefab);
+			GameObject ladderPiece = Instantiate(ladderPrefab);
 			ladderPiece.transform.parent = parentTransform;
 	
 			HingeJoint2D hingeJoint = ladderPiece.GetComponent<HingeJoint2D>();

@@ -71,7 +71,7 @@ public class LeaderboardContent : MonoBehaviour
 	private void AddLeaderboardEntry(int rank, string name, int score, bool isCurrentPlayer)
 	{
 		
-		GameObject leaderboardEntry = Instantiate(leaderboardEntryPrefab, transform, false) as GameObject;
+		GameObject leaderboardEntry = Instantiate(leaderboardEntryPrefab, transform, false);
 
 		Transform rankChild = leaderboardEntry.transform.Find("Rank");
 		Transform nameChild = leaderboardEntry.transform.Find("Name");

@@ -395,7 +395,7 @@ public abstract class LevelConfig : MonoBehaviour
         // Starts left of zero by half the layout, using integer division first. Example: 7
         // characters give 7 / 2 = 3, so pos = -30 with the default width of 10.
         float pos = -(levelData.Length / 2 * defaultModuleWidth);
-        GameObject m = Instantiate(levelBoundaryPrefab) as GameObject;
+        GameObject m = Instantiate(levelBoundaryPrefab);
         float sz = GetModuleSize(m);
 
         // The boundary sits half its own size plus 30 units outside the first module.
@@ -423,9 +423,9 @@ public abstract class LevelConfig : MonoBehaviour
                     raftPosition = GetSpawnPosition(oo);
                     playerPosition = GetSpawnPosition(pp) + GetPlayerSpawnOffset();
 
-                    GameObject c = Instantiate(chopper, playerPosition, Quaternion.identity) as GameObject;
+                    GameObject c = Instantiate(chopper, playerPosition, Quaternion.identity);
                     playerSpawn = c.GetComponent<PlayerSpawn>();
-                    created = Instantiate(raft, raftPosition, Quaternion.identity) as GameObject;
+                    created = Instantiate(raft, raftPosition, Quaternion.identity);
                     created.transform.Rotate(new Vector3(0, 0, -rot.eulerAngles.z));
                     pos += defaultModuleWidth / 2.0f;
                     break;
@@ -516,7 +516,7 @@ public abstract class LevelConfig : MonoBehaviour
             pos += UnityEngine.Random.Range(minWideness, maxWideness);
         }
 
-        m = Instantiate(levelBoundaryPrefab) as GameObject;
+        m = Instantiate(levelBoundaryPrefab);
         sz = GetModuleSize(m);
         m.transform.position = new Vector3(pos + sz / 2 + 30, 0, 0);
 

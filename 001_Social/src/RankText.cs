@@ -28,7 +28,7 @@ public class RankText : MonoBehaviour {
 			currentRank = newRank;
 
 			Vector3 pos = transform.position;
-			GameObject instance = (GameObject)Instantiate(rankUpParticle);
+			GameObject instance = Instantiate(rankUpParticle);
 			instance.transform.position = pos;
 
 			instance.transform.parent = transform;

@@ -47,7 +47,7 @@ public class RaycastWindParticles : MonoBehaviour {
 				if (!particleInstance) {
 					// Only one particle instance is created and then reused, moved to each new hit
 					// point.
-					particleInstance = (GameObject)Instantiate (particlePrefab, hit.point, particlePrefab.transform.rotation);
+					particleInstance = Instantiate (particlePrefab, hit.point, particlePrefab.transform.rotation);
 				}
 
 				particleInstance.transform.position = hit.point;

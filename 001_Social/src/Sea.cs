@@ -16,7 +16,7 @@ public class Sea : MonoBehaviour
 		BoxCollider2D box = GetComponent<BoxCollider2D> ();
 		
 		Vector3 ps = collider.transform.position;
-		GameObject instance = (GameObject)Instantiate (seaSplash); 
+		GameObject instance = Instantiate (seaSplash); 
 		ParticleSystem splash = instance.GetComponent<ParticleSystem> ();
 		
 		Rigidbody2D bodyWeHit = collider.GetComponent<Rigidbody2D> ();

@@ -30,7 +30,7 @@ public class SimpleRope : MonoBehaviour
         for (int i = 0; i < rope_nr; i++)
         {
             //Create a new object, setting to the prefab
-            GameObject go = Instantiate(ropePrefab) as GameObject;
+            GameObject go = Instantiate(ropePrefab);
 
             //Easy parenting, similar to Folders
             go.transform.parent = parent;

@@ -21,7 +21,7 @@ public class Spawner : MonoBehaviour
             if(child.CompareTag(spawnTag))
             {
                 child.gameObject.SetActive(false);
-                GameObject obj =  (GameObject) GameObject.Instantiate(prefab, child.gameObject.transform.position, child.gameObject.transform.rotation);
+                GameObject obj =  GameObject.Instantiate(prefab, child.gameObject.transform.position, child.gameObject.transform.rotation);
                 obj.transform.parent = this.transform;
                 obj.transform.localScale = child.transform.localScale;
 

@@ -13,7 +13,7 @@ public class SpawnerSelection : MonoBehaviour
 		GameObject go = null;
 		
 		if (spawner != null) {
-			go = (GameObject)Instantiate (spawner, transform.position, transform.rotation) as GameObject;
+			go = Instantiate (spawner, transform.position, transform.rotation);
 			
 			// A negative x scale on the marker mirrors the spawned object as well.
 			if (transform.localScale.x < 0.0f) {
