@@ -31,22 +31,18 @@ public class DesertLevelConfig : LevelConfig
         Vector3 originalPos = desertLand.GetPositionAt(pos.x);
         // Lifts the spawn point by the terrain's height at this x, measured from the land's own
         // origin. Example: surface y 7, land at y 2, pos.y 1 gives y 6.
-        Vector3 newVect = new Vector3(pos.x, pos.y + (originalPos.y - desertLand.transform.position.y), pos.z);
-        return newVect;
+        return new Vector3(pos.x, pos.y + (originalPos.y - desertLand.transform.position.y), pos.z);
     }
 
     protected override Quaternion GetSpawnRotation(Vector3 originalPlayerPosition)
     {
         // Tilts new pieces to match the terrain slope at the player's original position.
-        Quaternion rotation = desertLand.GetRotationAt(originalPlayerPosition);
-
-        return rotation;
+        return desertLand.GetRotationAt(originalPlayerPosition);
     }
 
     protected override string GetLeaderboardId()
     {
-        string id = "DESERT_LEADERBOARD_ID";
-        return id;
+        return "DESERT_LEADERBOARD_ID";
     }
 
     protected override Vector3 GetPlayerSpawnOffset()

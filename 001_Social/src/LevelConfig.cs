@@ -205,9 +205,7 @@ public abstract class LevelConfig : MonoBehaviour
         // Multiplying as float could give 456.99997 and truncate to 456.
         int msecs = (int)System.Decimal.Multiply((decimal)fraction, 1000);
 
-        string formattedTime = String.Format("{0:00}:{1:00}:{2:000}", mins, secs, msecs);
-
-        return formattedTime;
+        return String.Format("{0:00}:{1:00}:{2:000}", mins, secs, msecs);
     }
 
     public int HighScore
@@ -804,8 +802,7 @@ public abstract class LevelConfig : MonoBehaviour
         dictEventParams.Add("choppa", GlobalPlayerState.Instance.SelectedChoppa.Name);
         UnityEngine.Analytics.Analytics.CustomEvent(eventName, dictEventParams);
 
-        float wt = UnityEngine.Random.Range(0.3f, 1.0f);
-        yield return new WaitForSeconds(wt);
+        yield return new WaitForSeconds(UnityEngine.Random.Range(0.3f, 1.0f));
 
         if (FindObjectOfType<ShareUtil>() != null)
         {

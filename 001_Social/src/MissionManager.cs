@@ -25,11 +25,10 @@ public class MissionManager : MonoBehaviour
 
         // Reflection adds every concrete Mission subclass in the loaded assemblies to the random
         // pool. Each one needs a public parameterless constructor for Activator.CreateInstance.
-        Type[] missionTypes = AppDomain.CurrentDomain.GetAssemblies()
+        return AppDomain.CurrentDomain.GetAssemblies()
             .SelectMany(s => s.GetTypes())
             .Where(p => baseMissionType.IsAssignableFrom(p) && !p.IsAbstract)
             .ToArray();
-        return missionTypes;    
     }
 
     private void Awake()

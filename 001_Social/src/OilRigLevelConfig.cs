@@ -29,7 +29,6 @@ public class OilRigLevelConfig : LevelConfig
 
     protected override string GetLeaderboardId()
     {
-        string id = "OIL_RIG_LEADERBOARD_ID";
-        return id;
+        return "OIL_RIG_LEADERBOARD_ID";
     }
 }

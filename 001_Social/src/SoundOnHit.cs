@@ -26,8 +26,7 @@ public class SoundOnHit : MonoBehaviour
         // Only impacts faster than the threshold play a sound, so light contacts stay quiet.
         if (vel > treshold && audioSource != null)
         {
-            float volume = baseVolume;
-            audioSource.PlayOneShot(Utils.GetRandom(hits), volume);
+            audioSource.PlayOneShot(Utils.GetRandom(hits), baseVolume);
         }
     }
 

@@ -43,8 +43,7 @@ public class StatsUtil
     private static string GetKey(Stat stat)
     {
 
-        var result = STATS_PREFIX + stat;
-        return result;
+        return STATS_PREFIX + stat;
 
     }
 

@@ -54,8 +54,7 @@ public class SurvivalLevelConfig : LevelConfig
 
     protected override string GetLeaderboardId()
     {
-        string id = "SURVIVAL_LEADERBOARD_ID";
-        return id;
+        return "SURVIVAL_LEADERBOARD_ID";
     }
 
     public override IEnumerator Continue()
