@@ -85,7 +85,7 @@ public class Drone : MonoBehaviour
 		}
 	}
 
-	private void UpdateHoverForce(bool upOrLeft)
+	private void UpdateHoverForce(bool upOrRight)
 	{
 		// Reversal is ignored for one second after a change, so a drone just past a bound is not
 		// flipped every step.
@@ -110,7 +110,7 @@ public class Drone : MonoBehaviour
 
 		if (vertical)
 		{
-			if (!upOrLeft)
+			if (!upOrRight)
 			{
 				// Vertically the drone rises at 110% of gravity compensation and sinks at 90%.
 				hoverForce *= 0.9f;
@@ -122,7 +122,7 @@ public class Drone : MonoBehaviour
 		}
 		else
 		{
-			if (!upOrLeft)
+			if (!upOrRight)
 			{
 				// Horizontally gravity is still cancelled and a fixed 30 sideways is added.
 				hoverForce += new Vector2(-30f, 0f);

@@ -143,9 +143,9 @@ public class EveryplayManager : MonoBehaviour
         metaData.Add("ladder", selectedChoppa.Ladder);
         metaData.Add("armor", selectedChoppa.Armor);
         metaData.Add("chopper", selectedChoppa.Name);
-        LevelConfig levelGo = GameObject.FindObjectOfType<LevelConfig>();
-        if (levelGo != null) {
-            metaData.Add("levelName", levelGo.GetLevelName());
+        LevelConfig levelConfig = GameObject.FindObjectOfType<LevelConfig>();
+        if (levelConfig != null) {
+            metaData.Add("levelName", levelConfig.GetLevelName());
         }
         if (levelNumber > 0)
         {

@@ -29,19 +29,19 @@ public class Goal : MonoBehaviour
         // the first tagged entry.
         if (other.tag == Constants.TAG_PEOPLE && levelConfig.levelState == LevelConfig.LevelState.RUNNING)
         {
-            Human humanCollider = other.gameObject.GetComponent<Human>();
-            if (humanCollider != null)
+            Human human = other.gameObject.GetComponent<Human>();
+            if (human != null)
             {
-                humanCollider.OnSave(gameObject);
+                human.OnSave(gameObject);
             }
             if(levelConfig != null)
             {
                 // The value returned by levelConfig.OnSave becomes the coin spawner's count, so
                 // the coin burst tracks what that call reports.
-                int sentPeoople = levelConfig.OnSave(humanCollider);
+                int coinCount = levelConfig.OnSave(human);
                 // Prefab positions act as offsets from the goal.
                 GameObject coin = Instantiate(coinPrefab, (coinPrefab.transform.position + transform.position), Quaternion.identity);
-                coin.GetComponent<ConstantSpawner>().spawnCount = sentPeoople;
+                coin.GetComponent<ConstantSpawner>().spawnCount = coinCount;
             }
             Instantiate(confettiPrefab, (confettiPrefab.transform.position + transform.position), Quaternion.identity);
             audioSource.clip = Utils.GetRandom(onGoalSounds);

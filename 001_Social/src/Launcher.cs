@@ -81,8 +81,8 @@ public class Launcher : MonoBehaviour
             dir = launcher.position - direction.position;
             dir.Normalize();
 
-            GameObject controlObj = Instantiate(projectile, launcher.transform.position, Quaternion.FromToRotation(launcher.transform.position, dir)) as GameObject;
-            controlObj.GetComponent<Rigidbody2D>().AddForce(dir * force, ForceMode2D.Impulse);
+            GameObject shot = Instantiate(projectile, launcher.transform.position, Quaternion.FromToRotation(launcher.transform.position, dir));
+            shot.GetComponent<Rigidbody2D>().AddForce(dir * force, ForceMode2D.Impulse);
 
             if (audioSource)
             {

@@ -413,13 +413,13 @@ public abstract class LevelConfig : MonoBehaviour
                     // The spawn takes one default width; advancing half before and half after
                     // leaves pos at its centre while placing.
                     pos += defaultModuleWidth / 2.0f;
-                    Vector3 pp = new Vector3(pos, 0, 0) + chopper.transform.position;
-                    Vector3 oo = new Vector3(pos, 0, 0) + raft.transform.position;
+                    Vector3 chopperPos = new Vector3(pos, 0, 0) + chopper.transform.position;
+                    Vector3 raftPos = new Vector3(pos, 0, 0) + raft.transform.position;
 
                     Quaternion rot = GetSpawnRotation(new Vector3(pos, 0, 0) + raft.transform.position);
 
-                    raftPosition = GetSpawnPosition(oo);
-                    playerPosition = GetSpawnPosition(pp) + GetPlayerSpawnOffset();
+                    raftPosition = GetSpawnPosition(raftPos);
+                    playerPosition = GetSpawnPosition(chopperPos) + GetPlayerSpawnOffset();
 
                     GameObject c = Instantiate(chopper, playerPosition, Quaternion.identity);
                     playerSpawn = c.GetComponent<PlayerSpawn>();
@@ -432,14 +432,14 @@ public abstract class LevelConfig : MonoBehaviour
 
                     // Random.Range with ints excludes the maximum, hence the + 1 so maxPlatform
                     // can be picked.
-                    int ran = UnityEngine.Random.Range(minPlatform, maxPlatform + 1);
-                    GameObject selectedP = Utils.GetRandom(rescueeModules[ran].list.ToArray());
+                    int platformTier = UnityEngine.Random.Range(minPlatform, maxPlatform + 1);
+                    GameObject selectedP = Utils.GetRandom(rescueeModules[platformTier].list.ToArray());
 
                     sz = GetModuleSize(selectedP);
                     pos += sz / 2.0f;
-                    Vector3 o = GetSpawnPosition(new Vector3(pos, 0, 0) + selectedP.transform.position);
-                    created = Instantiate(selectedP, o, Quaternion.identity) as GameObject;
-                    assetIndex = ran;
+                    Vector3 platformPos = GetSpawnPosition(new Vector3(pos, 0, 0) + selectedP.transform.position);
+                    created = Instantiate(selectedP, platformPos, Quaternion.identity);
+                    assetIndex = platformTier;
                     people++;
                     pos += sz / 2.0f;
                     break;
@@ -455,8 +455,8 @@ public abstract class LevelConfig : MonoBehaviour
                     GameObject selectedB;
                     do
                     {
-                        int ran2 = UnityEngine.Random.Range(0, blockerModules[numCode].list.Capacity);
-                        selectedB = blockerModules[numCode].list[ran2];
+                        int obstacleIndex = UnityEngine.Random.Range(0, blockerModules[numCode].list.Capacity);
+                        selectedB = blockerModules[numCode].list[obstacleIndex];
                         maxTries--;
 
                     } while (ExistsAlreadyInLevel(selectedB) && maxTries > 0);
@@ -484,9 +484,9 @@ public abstract class LevelConfig : MonoBehaviour
 
                     sz = GetModuleSize(selectedB);
                     pos += sz / 2.0f;
-                    Vector3 o2 = GetSpawnPosition(new Vector3(pos, 0, 0) + selectedB.transform.position);
+                    Vector3 obstaclePos = GetSpawnPosition(new Vector3(pos, 0, 0) + selectedB.transform.position);
                     Quaternion rot2 = GetSpawnRotation(new Vector3(pos, 0, 0) + selectedB.transform.position);
-                    created = Instantiate(selectedB, o2, Quaternion.identity) as GameObject;
+                    created = Instantiate(selectedB, obstaclePos, Quaternion.identity);
                     created.transform.Rotate(new Vector3(0, 0, -rot2.eulerAngles.z));
                     pos += sz / 2.0f;
                     // The prefab is stored, not the instance, so the name comparison works;
@@ -1020,11 +1020,11 @@ public abstract class LevelConfig : MonoBehaviour
 
     public void SelectChoppa()
     {
-        SceneTransition level = FindObjectOfType<SceneTransition>();
-        level.fadeOnInit = false;
-        level.noSceneChange = false;
-        level.reverseDirection = false;
-        level.initialize("selectchoppa");
+        SceneTransition sceneTransition = FindObjectOfType<SceneTransition>();
+        sceneTransition.fadeOnInit = false;
+        sceneTransition.noSceneChange = false;
+        sceneTransition.reverseDirection = false;
+        sceneTransition.initialize("selectchoppa");
     }
 
 

@@ -47,16 +47,16 @@ public class MissionManager : MonoBehaviour
             return;
         }
 
-        GlobalPlayerState play = GlobalPlayerState.Instance;
+        GlobalPlayerState playerState = GlobalPlayerState.Instance;
 
 
-        for (int i = 0; i < play.Missions.Count; i++)
+        for (int i = 0; i < playerState.Missions.Count; i++)
         {
-            var mission = play.Missions[i];
+            var mission = playerState.Missions[i];
             if (!mission.IsEnabled())
             {
                 // remove if it is disabled
-                play.Missions.RemoveAt(i--);
+                playerState.Missions.RemoveAt(i--);
             }
             else
             {
@@ -69,9 +69,9 @@ public class MissionManager : MonoBehaviour
         }
 
         // The refill avoids the type of the last completed mission.
-        while (play.Missions.Count < maxMissions)
+        while (playerState.Missions.Count < maxMissions)
         {
-            AssignNewMission(play.LastMissionType);
+            AssignNewMission(playerState.LastMissionType);
         }
     }
 
@@ -81,11 +81,11 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     public void AssignSpecificMission(Type newMissionType)
     {
-        GlobalPlayerState play = GlobalPlayerState.Instance;
+        GlobalPlayerState playerState = GlobalPlayerState.Instance;
 
-        play.Missions.Clear();
+        playerState.Missions.Clear();
         var mission = (Mission) Activator.CreateInstance(newMissionType);
-        play.Missions.Add(mission);
+        playerState.Missions.Add(mission);
 
         if (missionProgress != null)
         {
@@ -104,7 +104,7 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     private void AssignNewMission(Type lastMissionType, bool notify)
     {
-        GlobalPlayerState play = GlobalPlayerState.Instance;
+        GlobalPlayerState playerState = GlobalPlayerState.Instance;
         Type newMissionType;
 
         bool sameLatest;
@@ -131,7 +131,7 @@ public class MissionManager : MonoBehaviour
             }
         } while (sameLatest);
 
-        play.Missions.Add(newMission);
+        playerState.Missions.Add(newMission);
 
         if (missionProgress != null && notify)
         {
@@ -176,11 +176,11 @@ public class MissionManager : MonoBehaviour
 
     public void LaunchEvent(MissionEvent missionEvent)
     {
-        GlobalPlayerState play = GlobalPlayerState.Instance;
+        GlobalPlayerState playerState = GlobalPlayerState.Instance;
         // Check messions (Progress progress is updated in missions)
-        for (int i = 0; i < play.Missions.Count; i++)
+        for (int i = 0; i < playerState.Missions.Count; i++)
         {
-            var mission = play.Missions[i];
+            var mission = playerState.Missions[i];
             if (mission.OnMissionEvent(missionEvent))
             {
                 // Rewards, the last-type record and analytics happen only when a MissionProgress
@@ -190,9 +190,9 @@ public class MissionManager : MonoBehaviour
                     if (missionProgress != null)
                     {
                         missionProgress.OnMissionComplete(mission);
-                        var coinCount = play.OnMissionComplete(mission);
+                        var coinCount = playerState.OnMissionComplete(mission);
                         // Recorded so the next random assignment skips this type.
-                        play.LastMissionType = mission.GetType();
+                        playerState.LastMissionType = mission.GetType();
                         // The coin spawner is parented to the player so the coins follow it. It
                         // spawns the amount returned by the player state.
                         var coinObj = Instantiate(coinPrefab);
@@ -211,7 +211,7 @@ public class MissionManager : MonoBehaviour
                         });
                     }
                     // RemoveMission
-                    play.Missions.RemoveAt(i--);
+                    playerState.Missions.RemoveAt(i--);
                 }
                 else
                 {
@@ -247,10 +247,10 @@ public class MissionManager : MonoBehaviour
         var type = mission.GetType();
         GlobalPlayerState.Instance.Missions.Remove(mission);
         AssignNewMission(type, false);
-        var missionPanelP = FindObjectOfType<MissionPanelParent>();
-        if (missionPanelP != null)
+        var missionPanelParent = FindObjectOfType<MissionPanelParent>();
+        if (missionPanelParent != null)
         {
-            missionPanelP.OnMissionReroll();
+            missionPanelParent.OnMissionReroll();
         }
         // The cooldown restarts on every reroll.
         Timers.ResetTimer(Timer.MISSION_REROLL_COOLDOWN);

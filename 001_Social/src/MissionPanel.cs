@@ -7,9 +7,9 @@ public class MissionPanel : MonoBehaviour {
     public void SetMission(Mission mission) {
         this.mission = mission;
         TextBinder[] textBinders = GetComponentsInChildren<TextBinder>();
-        foreach (TextBinder childBindery in textBinders) {
+        foreach (TextBinder childBinder in textBinders) {
             // Each child binder reads its values from the mission object.
-            childBindery.targetObject = mission;
+            childBinder.targetObject = mission;
         }
     }
 

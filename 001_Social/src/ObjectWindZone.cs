@@ -34,10 +34,10 @@ public class ObjectWindZone : MonoBehaviour
     {
         // Force falls off with distance: 15 / 3 units gives a factor of 5; a body exactly at the
         // centre divides by zero.
-        var fact = 15f / Vector2.Distance(transform.position, rigidBody.position);
+        var factor = 15f / Vector2.Distance(transform.position, rigidBody.position);
 
         // windForce is given in local space and rotated by the zone, then scaled per physics step.
-        Vector3 realWindForce = transform.rotation * windForce * fact * Time.fixedDeltaTime;
+        Vector3 realWindForce = transform.rotation * windForce * factor * Time.fixedDeltaTime;
         
         rigidBody.AddForce(realWindForce);
     }

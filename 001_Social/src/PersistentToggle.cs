@@ -49,9 +49,9 @@ public class PersistentToggle : MonoBehaviour
         toggle.onValueChanged.AddListener(OnToggle);
     }
 
-    private void OnToggle(bool arg0)
+    private void OnToggle(bool isOn)
     {
-        if (arg0)
+        if (isOn)
         {
             PlayerPrefs.SetFloat(key, onValue);
 

@@ -63,8 +63,8 @@ public class SawbladeEffectApplier : MonoBehaviour
 			{
 				// Rotating the normal by 270° makes the push tangential, along the blade's edge.
 				// It is applied once per contact point.
-				Vector3 normal = Quaternion.Euler(0, 0, 270) * other.contacts[i].normal;
-				other.rigidbody.AddForceAtPosition(normal * hitForce, other.contacts[i].point, ForceMode2D.Impulse);
+				Vector3 tangent = Quaternion.Euler(0, 0, 270) * other.contacts[i].normal;
+				other.rigidbody.AddForceAtPosition(tangent * hitForce, other.contacts[i].point, ForceMode2D.Impulse);
 			}
 		}
 

@@ -35,11 +35,11 @@ public class Sea : MonoBehaviour
 			instance.GetComponent<SeaSplash> ().Init (vel);
 		}
 
-		Vector3 temp;
-		temp = new Vector3 (collider.transform.position.x, box.transform.position.y + box.bounds.extents.y, 0);
+		Vector3 surfacePoint;
+		surfacePoint = new Vector3 (collider.transform.position.x, box.transform.position.y + box.bounds.extents.y, 0);
 		// The splash sits on the water surface, 0.2 above the top of the box, at the entering
 		// object's X.
-		instance.transform.position = temp + Vector3.up * 0.2f;
+		instance.transform.position = surfacePoint + Vector3.up * 0.2f;
 	}
 	
 	private void OnTriggerExit2D (Collider2D collider)

@@ -129,10 +129,10 @@ public class SelectChoppa : MonoBehaviour {
 			Choppa ch = GlobalPlayerState.ALL_CHOPPAS[i];
 			
 			for(int j = 0; j < gps.Choppas.Count; j++) {
-				Choppa temp = (Choppa) gps.Choppas[j];
-				if (temp.Id == ch.Id) {
+				Choppa playerChoppa = gps.Choppas[j];
+				if (playerChoppa.Id == ch.Id) {
 					Log.Debug("substituting player choppa");
-					ch = temp;
+					ch = playerChoppa;
 				}
 			}
 			
@@ -423,9 +423,9 @@ public class SelectChoppa : MonoBehaviour {
 
 			Timers.ResetTimer(Timer.STORE_COIN_REWARD_COOLDOWN);
 
-			CoinsWithAddButton coinButtoon = FindObjectOfType<CoinsWithAddButton>();
-			if (coinButtoon != null) {
-				coinButtoon.PlayCoinEffect();
+			CoinsWithAddButton coinButton = FindObjectOfType<CoinsWithAddButton>();
+			if (coinButton != null) {
+				coinButton.PlayCoinEffect();
 			}
 		}
 	}

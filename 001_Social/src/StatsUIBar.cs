@@ -2,13 +2,13 @@ using UnityEngine;
 
 public abstract class StatsUIBar : MonoBehaviour {
 
-    private UnityEngine.UI.Image[] image;
+    private UnityEngine.UI.Image[] images;
 
     public Sprite onSprite;
     public Sprite offSprite;
 
     void Start() {
-        image = GetComponentsInChildren<UnityEngine.UI.Image>();
+        images = GetComponentsInChildren<UnityEngine.UI.Image>();
     }
 
     public abstract int GetProperValue();
@@ -19,13 +19,13 @@ public abstract class StatsUIBar : MonoBehaviour {
         // found.
         int value = GetProperValue();
 
-        for(int i = 0; i < image.Length; i++) {
+        for(int i = 0; i < images.Length; i++) {
 
             // Lights the first value child images in hierarchy order and turns the rest off.
             if(i < value) {
-                image[i].sprite = onSprite;
+                images[i].sprite = onSprite;
             } else {
-                image[i].sprite = offSprite;
+                images[i].sprite = offSprite;
             }
         }
 	}
