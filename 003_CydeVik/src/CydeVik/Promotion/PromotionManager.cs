@@ -235,13 +235,13 @@ namespace CydeVik.Promotion
 		// parsing
 		
 		private PromotionData ParsePromotionData(JSONNode node){
-			PromotionData promotion = new PromotionData();
+			PromotionData data = new PromotionData();
 			// int.Parse throws on a missing or non-numeric value, which fails the whole load.
-			promotion.cacheTimeToLive = int.Parse( node["cacheTimeToLive"] );
-			promotion.interstitialSettings = ParseInterstitialSettings( node["interstitialSettings"] );
-			promotion.campaignSettings = ParseCampaignSettings( node["campaignSettings"] );
-			promotion.promotions = ParsePromotions( node["promotions"] );
-			return promotion;
+			data.cacheTimeToLive = int.Parse( node["cacheTimeToLive"] );
+			data.interstitialSettings = ParseInterstitialSettings( node["interstitialSettings"] );
+			data.campaignSettings = ParseCampaignSettings( node["campaignSettings"] );
+			data.promotions = ParsePromotions( node["promotions"] );
+			return data;
 		}
 		
 		private InterstitialSettings ParseInterstitialSettings(JSONNode node){
