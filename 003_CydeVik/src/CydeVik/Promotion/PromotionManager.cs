@@ -29,7 +29,7 @@ namespace CydeVik.Promotion
 		public string cacheLocation = "promotioncache";
 		public PromotionData failsafePromotionData;
 		
-		private static PromotionManager i;
+		private static PromotionManager instance;
 		private LoadingState state;
 		private WWW www;
 		private float stateTime;
@@ -156,8 +156,8 @@ namespace CydeVik.Promotion
 		
 		void Awake () {
 			// The first instance survives scene loads; later duplicates destroy themselves.
-			if (!i){
-				i = this;
+			if (!instance){
+				instance = this;
 				DontDestroyOnLoad(gameObject);
 			} else {
 				Destroy(gameObject);
