@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
     /// <summary>
-    /// The level play, each part started in a level scene the host builds: level start, flying, rescue,
+    /// Level play, each part started in a level scene the host builds: level start, flying, rescue,
     /// hazards, level flow, missions, loot and spawners, sharing and the tutorial.
     /// </summary>
     public class LevelTests : GameTest
